@@ -1,0 +1,33 @@
+/*
+ * Gives each spawned jewel a random sprite and offers the throw, correct and wrong sounds from
+ * SoundManager as public methods.
+ */
+using UnityEngine;
+
+public class CandyObject : MonoBehaviour {
+
+    public Sprite[] sprites;
+
+	// Use this for initialization
+	void Start () 
+    {
+        // The int overload excludes the upper bound, so the index is always valid.
+        int spriteNumber = (int)Random.Range(0, this.sprites.Length);
+        this.gameObject.GetComponent<SpriteRenderer>().sprite = sprites[spriteNumber];
+	}
+	
+    public void ThrowSound()
+    {
+        SoundManager.PlayThrowClip();
+    }
+
+    public void CorrectSound()
+    {
+        SoundManager.PlayCrrectClip();
+    }
+
+    public void WrongSound()
+    {
+        SoundManager.PlayWrongClip();
+    }
+}

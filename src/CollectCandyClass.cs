@@ -1,0 +1,37 @@
+using UnityEngine;
+
+public class CollectCandyClass : MonoBehaviour
+{
+    private GameObject GameController;
+    public int GoesInBox;
+    // Start is called before the first frame update
+    void Start()
+    {
+        GameController = GameObject.Find("GameController");
+        gameObject.GetComponent<SpriteRenderer>().sprite = CollecTheCandyScript.CandyStyle[GoesInBox];
+    }
+
+    /// <summary>
+    /// Called from an animation event to re-enable taps after a wrong-tap wiggle.
+    /// </summary>
+    public void turnClickOn()
+    {
+        CollecTheCandyScript.clickable = true;
+    }
+
+    public void ThrowSound()
+    {
+        SoundManager.PlayThrowClip();
+    }
+
+    public void CorrectSound()
+    {
+        SoundManager.PlayCrrectClip();
+    }
+
+
+    public void WrongSound()
+    {
+        SoundManager.PlayWrongClip();
+    }
+}
