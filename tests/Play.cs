@@ -54,6 +54,15 @@ public static class Play
         }
     }
 
+    /// <summary>Opens the game at carousel index 0-9.</summary>
+    public static void OpenGame(int index)
+    {
+        // Until the menus exist: straight to the game's scene.
+        GameLeftRightMove.IndexInCenter = index;
+        Application.LoadLevel(Scenes.Games[index]);
+        Host.Frame();
+    }
+
     public static GameObject Find(string name) => Commands.Find(name);
 
     public static bool Shown(string name) => Host.FindActive(name, 1) != null;

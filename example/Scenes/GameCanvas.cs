@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 
-static partial class Scenes
+public static partial class Scenes
 {
     /// <summary>
     /// What every game scene shares: the "Canvas" with CanvasMenuScript, its panels and buttons,

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-static partial class Scenes
+public static partial class Scenes
 {
     /// <summary>
     /// The first scene: the persistent GeneralSettings object with its scripts and sounds. The

@@ -1,9 +1,13 @@
 using System;
-using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
 using UnityEngine;
 
-/// <summary>The scenes of the game, each built in code with what its scripts look up.</summary>
-static partial class Scenes
+/// <summary>
+/// The scenes of the game, each built in code with what its scripts look up: one method a scene,
+/// named as the scene.
+/// </summary>
+public static partial class Scenes
 {
     /// <summary>The game scenes in the carousel's order 0-9.</summary>
     public static readonly string[] Games =
@@ -14,11 +18,12 @@ static partial class Scenes
 
     public static void RegisterAll()
     {
-        var scenes = new Dictionary<string, Action>
+        foreach (var name in new[] { "Preload", "MainScene", "GameSelection" }.Concat(Games))
         {
-            ["Preload"] = Preload,
-        };
-        foreach (var scene in scenes)
-            Host.RegisterScene(scene.Key, () => { Build.Prefabs = null; scene.Value(); });
+            var method = typeof(Scenes).GetMethod(name, BindingFlags.Static | BindingFlags.NonPublic);
+            if (method == null) continue;
+            var build = (Action)method.CreateDelegate(typeof(Action));
+            Host.RegisterScene(name, () => { Build.Prefabs = null; build(); });
+        }
     }
 }
