@@ -179,11 +179,14 @@ namespace UnityEngine
             return true;
         }
 
+        // A word stands for a number, or for the object of that name (active ones first).
         static object Convert(object arg, Type type)
         {
             if (arg == null || type.IsInstanceOfType(arg)) return arg;
             if (arg is string s && type == typeof(int)) return int.Parse(s);
             if (arg is string f && type == typeof(float)) return float.Parse(f, System.Globalization.CultureInfo.InvariantCulture);
+            if (arg is string named && typeof(Object).IsAssignableFrom(type))
+                arg = objects.Where(o => o.name == named).OrderBy(o => o.activeInHierarchy ? 0 : 1).FirstOrDefault();
             if (arg is GameObject go && typeof(Component).IsAssignableFrom(type))
                 return go.components.FirstOrDefault(type.IsInstanceOfType);
             return arg;
