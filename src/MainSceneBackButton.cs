@@ -69,10 +69,12 @@ public class MainSceneBackButton : MonoBehaviour
 
     public void OpenLeaderboard()
     {
+        Social.ShowLeaderboardUI();
     }
 
     public void OpenAchievements()
     {
+        GameObject.Find("GeneralSettings").GetComponent<Leaderboard>().ShowAllAchievements();
     }
 
 

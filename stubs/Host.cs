@@ -241,7 +241,10 @@ namespace UnityEngine
         {
             foreach (var go in destroyQueue.ToList()) DestroyNow(go);
             destroyQueue.Clear();
-            if (pendingScene != null) LoadScene(pendingScene);
+            if (pendingScene == null) return;
+            LoadScene(pendingScene);
+            // The new scene's Start runs before anything else happens to it.
+            RunStarts();
         }
 
         static void DestroyNow(GameObject go)

@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
@@ -23,18 +25,21 @@ public static class Play
         Restart(seed);
     }
 
+    // A static initializer runs once a process (invoking it again does nothing), so the first
+    // start keeps the values the initializers gave and each start puts copies of them back.
+    static Dictionary<FieldInfo, object> initial;
+
     /// <summary>The app started again on the same phone: saved progress stays, statics go.</summary>
     public static void Restart(int seed = 1)
     {
         if (Out != null) PlayerPrefs.Save();
-        foreach (var type in typeof(GeneralSettings).Assembly.GetTypes())
-        {
-            if (type.IsGenericTypeDefinition) continue;
-            foreach (var f in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
-                if (!f.IsLiteral && !f.IsInitOnly)
-                    f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
-            type.TypeInitializer?.Invoke(null, null);
-        }
+        initial ??= typeof(GeneralSettings).Assembly.GetTypes()
+            .Where(type => !type.IsGenericTypeDefinition)
+            .SelectMany(type => type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+            .Where(f => !f.IsLiteral && !f.IsInitOnly)
+            .ToDictionary(f => f, f => f.GetValue(null));
+        foreach (var pair in initial)
+            pair.Key.SetValue(null, pair.Value is Array array ? array.Clone() : pair.Value);
         Out = new StringWriter();
         Console.SetOut(Out);
         Game.Start(Prefs, seed);
@@ -54,13 +59,14 @@ public static class Play
         }
     }
 
-    /// <summary>Opens the game at carousel index 0-9.</summary>
+    /// <summary>Opens the game at carousel index 0-9 as a player does: the game selection, the
+    /// game's page, its play button, and "later" if the rate dialog asks first.</summary>
     public static void OpenGame(int index)
     {
-        // Until the menus exist: straight to the game's scene.
-        GameLeftRightMove.IndexInCenter = index;
-        Application.LoadLevel(Scenes.Games[index]);
-        Host.Frame();
+        Do("send Canvas StartLevel GameSelection", "send MoveCenter MoveToIndex " + index,
+            "send GameSelection LoadLevelScene " + Scenes.Games[index]);
+        if (Shown("RateDialog")) Do("send RateScript ClickedLater", "wait 0.4");
+        Assert.Equal(Scenes.Games[index], Host.SceneName);
     }
 
     public static GameObject Find(string name) => Commands.Find(name);
