@@ -25,7 +25,8 @@ public static class Commands
                     Console.Write(List(words.Length > 1 ? string.Join(" ", words.Skip(1)) : ""));
                     break;
                 case "tap":
-                    Host.Tap(Find(words[1]));
+                    // The rest of the line names the object: a script's names may hold spaces.
+                    Host.Tap(Find(string.Join(" ", words.Skip(1))));
                     break;
                 case "drag":
                     var dragged = Find(words[1]);

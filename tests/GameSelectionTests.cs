@@ -11,9 +11,6 @@ public class GameSelectionTests
         return Play.Find("GameSelection").GetComponent<GameSelectionScript>();
     }
 
-    /// <summary>A game scene that is not built yet prints "No scene named X": either way the load was asked for.</summary>
-    static void AssertOpened(string scene, string said) =>
-        Assert.True(Host.SceneName == scene || said.Contains("No scene named " + scene), scene + " was not opened");
 
     static string[] PageTaps(params int[] pages) => pages.Select(p => "send MoveCenter MoveToIndex " + p).ToArray();
 
@@ -150,7 +147,7 @@ public class GameSelectionTests
             Play.Do(answer, "wait 0.5");
             string said = Play.Said();
             Assert.Contains("Error contacting Android", said);
-            AssertOpened("BreakTheCandy", said);
+            Assert.Equal("BreakTheCandy", Host.SceneName);
             Assert.Empty(Host.Errors);
         }
     }
@@ -163,7 +160,7 @@ public class GameSelectionTests
             Open();
             Play.Do("send GameSelection LoadLevelScene ColorTheCandy");
             Assert.False(Play.Shown("RateDialog"));
-            AssertOpened("ColorTheCandy", Play.Said());
+            Assert.Equal("ColorTheCandy", Host.SceneName);
         }
         Play.Fresh();
         Play.Do("send Canvas SetRewardCollected");

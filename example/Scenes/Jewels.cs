@@ -3,27 +3,40 @@ using UnityEngine;
 
 public static partial class Scenes
 {
+    /// <summary>The seven jewels, numbered 1-7 as JewelShineScript.SetShine counts them.</summary>
+    static readonly string[] Shapes = { "Round", "Heart", "Triangle", "Diamond", "Star", "Drop", "Square" };
+
+    static readonly string[] Colours = { "Red", "Blue", "Green", "Yellow" };
+
     static readonly string[] JewelNames =
     {
         "RedDiamond", "BlueDiamond", "GreenDiamond", "RedHeart", "BlueHeart", "GreenHeart",
         "RedStar", "BlueStar", "GreenStar", "YellowDrop",
     };
 
+    /// <summary>A jewel's sprites in the first count colours, e.g. RedHeart, BlueHeart.</summary>
+    static Sprite[] InColours(string shape, int count = 4) =>
+        Colours.Take(count).Select(c => Build.Sprite(c + shape)).ToArray();
+
     /// <summary>The first count jewel sprites, each named by its colour and shape.</summary>
     static Sprite[] JewelSprites(int count) => JewelNames.Take(count).Select(Build.Sprite).ToArray();
 
-    /// <summary>
-    /// A jewel prefab with a sprite and the child "JewelShine": a JewelShineScript with seven
-    /// shadow sprites, an Animator and the child "JewelShadow" whose sprite it sets.
-    /// </summary>
+    /// <summary>The child "JewelShine": JewelShineScript with a shadow for each jewel, an Animator
+    /// and the child "JewelShadow" whose sprite shows the shadow.</summary>
+    static void Shine(GameObject jewel)
+    {
+        var shine = Build.Obj("JewelShine", jewel);
+        shine.Add<JewelShineScript>().Shadows = Shapes.Select(s => Build.Sprite(s + "Shadow")).ToArray();
+        shine.Add<Animator>();
+        Build.Obj("JewelShadow", shine).Renderer();
+    }
+
+    /// <summary>A jewel prefab with a sprite and the child "JewelShine".</summary>
     static GameObject ShiningJewel(string name, string tag = null)
     {
         var jewel = Build.Prefab(name, tag);
         jewel.Renderer();
-        var shine = Build.Obj("JewelShine", jewel);
-        shine.Add<JewelShineScript>().Shadows = Build.Sprites("Shadow", 7);
-        shine.Add<Animator>();
-        Build.Obj("JewelShadow", shine).Renderer();
+        Shine(jewel);
         return jewel;
     }
 
@@ -36,5 +49,14 @@ public static partial class Scenes
         var holder = Build.Obj(holderName);
         return Enumerable.Range(0, count).Select(i => Build.Obj(name + i, holder,
             (i % columns - (columns - 1) / 2f) * step, top - i / columns * step).transform).ToArray();
+    }
+
+    /// <summary>Empty markers whose places a script reads, under a hidden holder so that `list`
+    /// leaves them out: rows x cols, step apart, centred on (0, y).</summary>
+    static Transform[] Places(string name, int rows, int cols, float step, float y = 0)
+    {
+        var places = Grid(name, name + "_", cols, rows * cols, y + (rows - 1) / 2f * step, step);
+        places[0].parent.gameObject.SetActive(false);
+        return places;
     }
 }
