@@ -129,6 +129,7 @@ public class GeneralSettings : MonoBehaviour {
 			Debug.Log("Achi FINISHED!");
 			
 			AddCoins(AchievementScript.AchiRewards[GameLeftRightMove.IndexInCenter]);
+			GetComponent<Leaderboard>().UnlockAchievement(GameLeftRightMove.IndexInCenter);
 			GameObject.Find("AchiPanel").GetComponent<Animation>().Play();
 		}
 		

@@ -84,6 +84,7 @@ public class RoundTests
             Play.Do("send GameController UseToken", "wait 7");
         }
         Assert.Equal((60, true, 1000), (GeneralSettings.AchiSum[0], GeneralSettings.AchiUnlocked[0], GeneralSettings.TotalCoins));
+        Assert.Contains("[social] achievement YOUR_ACHIEVEMENT_ID_1 at 100%", Play.Said());
         Assert.True(Play.Find("AchiPanel").GetComponent<Animation>().IsPlaying("AchiAnimation"));
         Assert.False(Play.Shown("TimeUpPanel"));
         Play.Do("wait 1.1");
