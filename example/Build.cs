@@ -23,7 +23,7 @@ static class Build
     /// <summary>A prefab: an object kept under the scene's inactive holder.</summary>
     public static GameObject Prefab(string name, string tag = null)
     {
-        if (Prefabs == null || !Prefabs) { Prefabs = Obj("Prefabs"); Prefabs.SetActive(false); }
+        if (Prefabs == null) { Prefabs = Obj("Prefabs"); Prefabs.SetActive(false); }
         return Obj(name, Prefabs, 0, 0, tag);
     }
 

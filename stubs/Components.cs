@@ -101,8 +101,8 @@ namespace UnityEngine
 
     public class Animator : Behaviour
     {
-        public readonly Dictionary<int, int> integers = new Dictionary<int, int>();
-        public int state;
+        readonly Dictionary<int, int> integers = new Dictionary<int, int>();
+        int state;
 
         public static int StringToHash(string name)
         {
@@ -139,7 +139,7 @@ namespace UnityEngine
 
     public class ParticleSystem : Component
     {
-        [NonSerialized] public int timesPlayed;
-        public void Play() => timesPlayed++;
+        // Particles are not drawn here.
+        public void Play() { }
     }
 }

@@ -130,7 +130,7 @@ namespace UnityEngine
                 foreach (var mb in pendingStart.ToList())
                 {
                     if (mb.gameObject.destroyed) { pendingStart.Remove(mb); continue; }
-                    if (!mb.gameObject.activeInHierarchy || !mb.enabled) continue;
+                    if (!mb.gameObject.activeInHierarchy) continue;
                     pendingStart.Remove(mb);
                     mb.started = true;
                     Call(mb, "Start");
@@ -145,7 +145,7 @@ namespace UnityEngine
             {
                 if (!go.activeInHierarchy) continue;
                 foreach (var mb in go.components.OfType<MonoBehaviour>().ToList())
-                    if (mb.started && mb.enabled && go.activeInHierarchy) Call(mb, method);
+                    if (mb.started && go.activeInHierarchy) Call(mb, method);
             }
         }
 

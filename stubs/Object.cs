@@ -24,7 +24,6 @@ namespace UnityEngine
         public static bool operator !=(Object a, Object b) => !(a == b);
         public override bool Equals(object o) => o is Object other ? this == other : o is null && destroyed;
         public override int GetHashCode() => base.GetHashCode();
-        public static implicit operator bool(Object o) => o != null;
 
         public static void Destroy(Object o)
         {
@@ -120,7 +119,6 @@ namespace UnityEngine
 
     public class Behaviour : Component
     {
-        public bool enabled = true;
     }
 
     public class Coroutine

@@ -12,7 +12,7 @@ public class FingerGestures
     }
 }
 
-public enum ContinuousGesturePhase { None, Started, Updated, Ended }
+public enum ContinuousGesturePhase { Started, Updated, Ended }
 
 public class DragGesture
 {

@@ -134,7 +134,7 @@ public class GamesATests
         int blue = Box() == 2 ? 1 : 0;
         Play.Do("wait 0.4", "tap Box" + Box(), "wait 0.32");
         Assert.Equal("105pts", Round.Text("ScoreText"));
-        Assert.False(front);
+        Assert.True(front == null);
         Assert.NotEqual(front, Front());
         Assert.Equal(4, Round.Tagged("CollectCandy").Length);
 
