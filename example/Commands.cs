@@ -85,7 +85,6 @@ public static class Commands
         var text = new StringBuilder();
         foreach (var go in Host.ActiveObjects)
         {
-            if (go.transform.parent == null && go.name == "Prefabs") continue;
             var line = Describe(go);
             if (line.IndexOf(filter, StringComparison.OrdinalIgnoreCase) >= 0) text.AppendLine(line);
         }

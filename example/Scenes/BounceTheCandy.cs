@@ -20,10 +20,8 @@ public static partial class Scenes
         game.ButtonHolder = Build.Obj("ButtonHolder");
         var buttons = Enumerable.Range(1, 3).Select(i =>
         {
-            var button = Build.Obj("buttonBounce" + i, game.ButtonHolder, (i - 2) * 3, 0);
-            button.Renderer("Brick");
+            var button = Brick("buttonBounce" + i, game.ButtonHolder, (i - 2) * 3, 0);
             button.Add<BounceButtonScript>();
-            Build.Obj("BrickShadow", button).Renderer("BrickShadow");
             return button;
         }).ToArray();
         (game.Button1, game.Button2, game.Button3) = (buttons[0], buttons[1], buttons[2]);

@@ -21,11 +21,9 @@ public static partial class Scenes
         game.ButtonsRight = Build.Obj("ButtonsRight");
         for (int number = 5; number <= 12; number++)
         {
-            var button = Build.Obj("Button" + number, number <= 8 ? game.ButtonsLeft : game.ButtonsRight, 0, 1.8f - (number - 5) % 4 * 1.2f);
-            button.Renderer("Brick");
+            var button = Brick("Button" + number, number <= 8 ? game.ButtonsLeft : game.ButtonsRight, 0, 1.8f - (number - 5) % 4 * 1.2f);
             button.Add<CountTheCandieButtonScript>();
             button.Clips(Build.Clip("ButtonWrong", 0.3f));
-            Build.Obj("BrickShadow", button).Renderer("BrickShadow");
             Build.Obj("NumberText", button).Add<TextMesh>().text = number.ToString();
         }
         Build.Obj("WrongAnswer").Clips(Build.Clip("WrongAnswer", 0.5f));

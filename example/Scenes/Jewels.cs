@@ -40,6 +40,15 @@ public static partial class Scenes
         return jewel;
     }
 
+    /// <summary>A brick button with its child "BrickShadow", as Throw's and Count's buttons are.</summary>
+    static GameObject Brick(string name, GameObject parent, float x, float y)
+    {
+        var button = Build.Obj(name, parent, x, y);
+        button.Renderer("Brick");
+        Build.Obj("BrickShadow", button).Renderer("BrickShadow");
+        return button;
+    }
+
     /// <summary>
     /// Places name + "0" .. name + (count - 1) under the holder, row by row from the top, centred
     /// across the screen.
