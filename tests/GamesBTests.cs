@@ -187,9 +187,11 @@ public class GamesBTests
         Assert.Contains("[sound] WrongSound\n[phone] vibrates\n", Play.Said());
         Play.Do("wait 1");
 
+        var holes = new System.Collections.Generic.List<string>();
         for (int smashed = 1; smashed <= 3; smashed++)
         {
             var jewel = WaitFor(IsUp);
+            holes.Add(jewel.name);
             float time = Timer;
             Play.Do("tap " + jewel.name, "wait 0.02");
             Assert.Equal(smashed * 70 + "pts", Score);
@@ -199,6 +201,13 @@ public class GamesBTests
             Play.Do("wait 0.3");
         }
         Assert.Equal(3, GeneralSettings.AchiSum[8]);
+
+        // A jewel rising again in a hole where one was smashed is not up before its clip says so.
+        var outNow = Host.ActiveObjects.Where(IsJewel).Select(j => j.name).ToList();
+        var risen = WaitFor(j => holes.Contains(j.name) && !outNow.Contains(j.name));
+        Play.Do("tap " + risen.name);
+        Assert.Equal("210pts", Score);
+        Assert.True(Playing("Miss" + risen.name.Substring(6), "MissMark"));
         Assert.Empty(Host.Errors);
     }
 

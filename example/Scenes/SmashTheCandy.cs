@@ -6,7 +6,8 @@ public static partial class Scenes
     /// <summary>
     /// Smash: nine holes "Hole0".."Hole8", each with its miss mark "Miss0".."Miss8"; the script
     /// makes a jewel "Candy_0".."Candy_8" for each. A jewel's "UpAndDownN" clip rises (SetIsUp),
-    /// sinks (SetisDown) and frees its hole (SetListElementToFalse); "Smash" frees it sooner.
+    /// sinks (SetisDown) and frees its hole (SetListElementToFalse); "Smash" sinks it at once and
+    /// frees it sooner.
     /// </summary>
     static void SmashTheCandy()
     {
@@ -22,6 +23,6 @@ public static partial class Scenes
         jewel.Add<SmashObjectClass>().CandyStyles = JewelSprites(10);
         jewel.Clips(Enumerable.Range(1, 3).Select(i => Build.Clip("UpAndDown" + i, 0.4f + 0.2f * i,
                 (0.1f * i, "SetIsUp"), (0.3f + 0.2f * i, "SetisDown"), (0.4f + 0.2f * i, "SetListElementToFalse")))
-            .Append(Build.ClipEnd("Smash", "SetListElementToFalse", 0.3f)).ToArray());
+            .Append(Build.Clip("Smash", 0.3f, (0f, "SetisDown"), (0.3f, "SetListElementToFalse"))).ToArray());
     }
 }
