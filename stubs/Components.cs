@@ -50,6 +50,7 @@ namespace UnityEngine
         [NonSerialized] AnimationClip playingClip;
         [NonSerialized] double startTime;
         [NonSerialized] int nextEvent;
+        [NonSerialized] int plays;
 
         /// <summary>Adds a clip; the first one added is the default clip.</summary>
         public void AddClip(AnimationClip added)
@@ -75,6 +76,7 @@ namespace UnityEngine
             playingClip = c;
             startTime = Host.time;
             nextEvent = 0;
+            plays++;
             if (!Host.animations.Contains(this)) Host.animations.Add(this);
             return true;
         }
@@ -88,12 +90,13 @@ namespace UnityEngine
         internal void Tick()
         {
             var c = playingClip;
+            int play = plays;
             double elapsed = Host.time - startTime + 1e-6;
             var due = c.events.OrderBy(e => e.time).ToList();
             while (nextEvent < due.Count && due[nextEvent].time <= elapsed)
             {
                 Host.SendMessage(gameObject, due[nextEvent++].functionName);
-                if (playingClip != c || destroyed || !gameObject.activeInHierarchy) return;
+                if (plays != play || playingClip != c || destroyed || !gameObject.activeInHierarchy) return;
             }
             if (elapsed >= c.length) Stop();
         }
