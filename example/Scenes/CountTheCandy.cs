@@ -13,7 +13,10 @@ public static partial class Scenes
         GameCanvas(out var controller);
         var game = controller.Add<CountTheCandieScript>();
         game.Positions = Grid("Positions", "Pos", 4, 16, 2.5f, 1.6f);
-        game.CandyStyles = JewelSprites(10);
+        // In the order the script gives each style its shadow: 0 Round, 1 Heart, 2-3 Triangle,
+        // 4 and 9 Diamond, 5-6 Drop, 7 Star, 8 Square.
+        game.CandyStyles = new[] { "RedRound", "BlueHeart", "GreenTriangle", "YellowTriangle", "RedDiamond",
+            "BlueDrop", "GreenDrop", "YellowStar", "RedSquare", "BlueDiamond" }.Select(Build.Sprite).ToArray();
         game.CandyForInstance = ShiningJewel("CandyForInstance");
         game.LeftPositions = Enumerable.Range(1, 3).Select(mode => Build.Obj("LeftPos" + mode, null, -5.5f - mode, 0).transform).ToArray();
         game.RightPositions = Enumerable.Range(1, 3).Select(mode => Build.Obj("RightPos" + mode, null, 5.5f + mode, 0).transform).ToArray();
