@@ -9,6 +9,8 @@ using System.Collections.Generic;
 public class ExplodeTheCandyClass : MonoBehaviour {
 
     public bool IsCorrectCandy;
+    // Set on the first correct tap, so taps during the destroy animation count nothing.
+    bool clickedOnCandy;
 
     private GameObject GameController;
 
@@ -26,8 +28,9 @@ public class ExplodeTheCandyClass : MonoBehaviour {
             if (gameObject.tag.Equals("ExplodeCandy"))
             {
                 //If it is the one we are looking for
-                if (IsCorrectCandy == true)
+                if (IsCorrectCandy == true && !clickedOnCandy)
                 {
+                    clickedOnCandy = true;
                     SoundManager.PlayGlassClickClip();
                     GameController.GetComponent<ExplodeTheCandyScript>().AddScore();
                     // The counter is decremented before the destroy animation ends, so the level

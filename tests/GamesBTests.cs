@@ -57,7 +57,11 @@ public class GamesBTests
         Assert.Equal("[sound] WrongSound\n[phone] vibrates\n", Play.Said());
 
         Play.Do("wait 0.4");
-        foreach (var jewel in right) Tap(jewel);
+        // A second tap on a jewel while its clip plays counts nothing.
+        Tap(right[0]);
+        Tap(right[0]);
+        Assert.Equal("60pts", Score);
+        foreach (var jewel in right.Skip(1)) Tap(jewel);
         Assert.Equal(right.Count * 60 + "pts", Score);
         Assert.EndsWith("[sound] GlassClickSound\n[sound] CorrectSound\n", Play.Said());
 
