@@ -9,6 +9,9 @@ public class WrapCandyClass : MonoBehaviour {
     Transform TransformLocation;
     private WrapTheCandyScript GameController;
     public bool isForSearch;
+    // Set on the tap that finds this jewel, so taps during its exit count nothing; each new
+    // level clears it.
+    public bool clickedOnCandy;
     private bool move = false;
 
     // Use this for initialization
@@ -19,10 +22,11 @@ public class WrapCandyClass : MonoBehaviour {
 
     void OnMouseDown()
     {
-        if (WrapTheCandyScript.clickable)
+        if (WrapTheCandyScript.clickable && !clickedOnCandy)
         {
             if (isForSearch)
             {
+                clickedOnCandy = true;
                 // Counts toward an achievement only when the current level's target is the diamond
                 // shape.
                 if (WrapTheCandyScript.isDiamondForAchi)

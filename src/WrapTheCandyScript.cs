@@ -235,6 +235,7 @@ public static int totalCandies;
 		for (int i = 0; i < InstantiatedObjectList.Count; i++) {
 			InstantiatedObjectList.ElementAt(i).transform.Find("JewelShine").GetComponent<JewelShineScript>().StopShine();
 			InstantiatedObjectList.ElementAt(i).SetActive(false);
+			InstantiatedObjectList.ElementAt(i).GetComponent<WrapCandyClass>().clickedOnCandy = false;
 		}
 
 		/*set the actual level*/

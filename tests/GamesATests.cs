@@ -170,6 +170,12 @@ public class GamesATests
         (GeneralSettings.SoundOn, GeneralSettings.VibrationOn) = (true, true);
         Assert.Equal(0, WrapTheCandyScript.currentScore);
 
+        // A second tap on a found jewel while it leaves counts nothing.
+        var found = Jewels(true)[0];
+        Round.Tap(found);
+        Round.Tap(found);
+        Assert.Equal(80, WrapTheCandyScript.currentScore);
+
         int diamonds = 0, level = 1;
         while (WrapTheCandyScript.currentScore < 3000)
         {
