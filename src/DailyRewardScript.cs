@@ -62,9 +62,9 @@ public class DailyRewardScript : MonoBehaviour {
 		// as new and starts at day 1.
 		if (PlayerPrefs.HasKey("TimeQuit")){
 			lastPlayDate = PlayerPrefs.GetString ("TimeQuit");
-			// DateTime.Parse reads the string with the current culture, the same one
-			// DateTime.Now.ToString used when it was saved.
-			quitTime = DateTime.Parse(lastPlayDate);
+			// Read with the invariant culture it was saved in, so a change of the phone's language
+			// or region between launches reads the same date.
+			quitTime = DateTime.Parse(lastPlayDate, CultureInfo.InvariantCulture);
 			quitDay = quitTime.Day.ToString();
 			quitMonth = quitTime.Month.ToString();
 			quitYear = quitTime.Year.ToString();
@@ -273,7 +273,7 @@ public class DailyRewardScript : MonoBehaviour {
 	/// </summary>
 	public void SetRewardCollected(){
 		GameObject.Find("GeneralSettings").GetComponent<GeneralSettings>().AddCoins(DailyRewardAmount[LevelReward-1]);
-		timeQuitString = System.DateTime.Now.ToString();
+		timeQuitString = System.DateTime.Now.ToString(CultureInfo.InvariantCulture);
 		PlayerPrefs.SetString("TimeQuit",timeQuitString);
 		PlayerPrefs.SetInt("LevelReward", LevelReward);
 		PlayerPrefs.Save ();

@@ -1,5 +1,6 @@
 using System;
 using System.Diagnostics;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
@@ -12,7 +13,7 @@ public class MainMenuTests
     /// <summary>The player comes back the day after the last collection of the daily reward.</summary>
     public static void ComeBackNextDay()
     {
-        PlayerPrefs.SetString("TimeQuit", DateTime.Now.AddDays(-1).ToString());
+        PlayerPrefs.SetString("TimeQuit", DateTime.Now.AddDays(-1).ToString(CultureInfo.InvariantCulture));
         Play.Restart();
     }
 
@@ -68,7 +69,7 @@ public class MainMenuTests
         Assert.Equal(1000 + 1500, GeneralSettings.TotalCoins);
         Assert.Equal(2500, PlayerPrefs.GetInt("TotalCoins"));
         Assert.Equal(3, PlayerPrefs.GetInt("LevelReward"));
-        Assert.Equal(DateTime.Now.Date, DateTime.Parse(PlayerPrefs.GetString("TimeQuit")).Date);
+        Assert.Equal(DateTime.Now.Date, DateTime.Parse(PlayerPrefs.GetString("TimeQuit"), CultureInfo.InvariantCulture).Date);
         Assert.Empty(Host.Errors);
     }
 
@@ -90,18 +91,22 @@ public class MainMenuTests
             ("2024-02-29", 1), ("2024-03-01", 2),                   // after February 29 in a leap year
         };
         Assert.Equal(visits.Select(v => v.today), visits.Select(v => CollectOn(v.date, prefs)));
+
+        // The phone's language and region change between two visits: the saved date reads the same.
+        Assert.Equal(new[] { 3, 4 }, new[] { ("2024-03-02", "en_US.UTF-8"), ("2024-03-03", "de_DE.UTF-8") }.Select(v => CollectOn(v.Item1, prefs, v.Item2)));
     }
 
-    /// <summary>Runs the built example on that date (faketime), collects the reward and gives the
-    /// day the panel showed as today, 0 when it did not show.</summary>
-    static int CollectOn(string date, string prefs)
+    /// <summary>Runs the built example on that date (faketime) and language, collects the reward and
+    /// gives the day the panel showed as today, 0 when it did not show.</summary>
+    static int CollectOn(string date, string prefs, string language = null)
     {
         var start = new ProcessStartInfo("faketime", new[] { date + " 12:00:00", "dotnet", Path.Combine(AppContext.BaseDirectory, "JewelGame.dll"), prefs })
         {
             RedirectStandardInput = true,
             RedirectStandardOutput = true,
         };
-        start.Environment["DOTNET_SYSTEM_GLOBALIZATION_INVARIANT"] = "1";
+        if (language == null) start.Environment["DOTNET_SYSTEM_GLOBALIZATION_INVARIANT"] = "1";
+        else start.Environment["LC_ALL"] = language;
         using var game = Process.Start(start);
         game.StandardInput.Write("list Today\nsend Canvas SetRewardCollected\nquit\n");
         game.StandardInput.Close();
