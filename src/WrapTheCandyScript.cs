@@ -62,6 +62,7 @@ public static int totalCandies;
 	private List<GameObject> InstantiatedObjectList;
 
 	private CanvasMenuScript CanvasMenuScript;
+	private Coroutine countdown;
 
 	void Start() {
 		isDiamondForAchi = false;
@@ -184,13 +185,16 @@ public static int totalCandies;
 	}
 
 	/// <summary>
-	/// Acts as a toggle: a running timer stops at once, a stopped one restarts only after the menu
-	/// animation and a fresh countdown.
+	/// Acts as a toggle: a running timer or a countdown still playing stops at once, a stopped one
+	/// restarts only after the menu animation and a fresh countdown.
 	/// </summary>
 	public void PauseTimer () {
 		if (GameStarted) {
 			if (timerOn) {
 				timerOn = false;
+			} else if (CanvasMenuScript.CountdownPanel.activeSelf) {
+				StopCoroutine (countdown);
+				CanvasMenuScript.CountdownPanel.SetActive (false);
 			} else {
 				StartCoroutine (Unpause ());
 			}
@@ -515,7 +519,7 @@ public static int totalCandies;
 	public void ShowCountdown () {
 		clickable = false;
 		CanvasMenuScript.ShowCountdown ();
-		StartCoroutine (CountdownIenum (CanvasMenuScript.CountdownAnimationLength, CanvasMenuScript.CountdownPanel));
+		countdown = StartCoroutine (CountdownIenum (CanvasMenuScript.CountdownAnimationLength, CanvasMenuScript.CountdownPanel));
 	}
 
 	/// <summary>

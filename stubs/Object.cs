@@ -139,6 +139,8 @@ namespace UnityEngine
             return co;
         }
 
+        public void StopCoroutine(Coroutine routine) => Host.coroutines.Remove(routine);
+
         public void Invoke(string methodName, float time) =>
             Host.invokes.Add(new Host.Invocation { owner = this, method = methodName, at = Time.time + time });
     }
