@@ -61,6 +61,7 @@ public class BounceTheCandyScript : MonoBehaviour
     int star6Required=Mathf.FloorToInt(10000);
 
 	private CanvasMenuScript CanvasMenuScript;
+	private Coroutine countdown;
 
     /// <summary>
     /// Index of the current ring's spawn point, 0 to 2; the button that hits it is boxPosition + 1.
@@ -197,8 +198,8 @@ public class BounceTheCandyScript : MonoBehaviour
     }
 
     /// <summary>
-    /// Works as a toggle. A running timer stops at once, while a stopped one restarts only after
-    /// the menu animation and a fresh countdown.
+    /// Works as a toggle. A running timer or a countdown still playing stops at once, while a
+    /// stopped one restarts only after the menu animation and a fresh countdown.
     /// </summary>
     public void PauseTimer()
     {
@@ -208,6 +209,11 @@ public class BounceTheCandyScript : MonoBehaviour
             {
                 Debug.Log("Timer On True");
                 timerOn = false;
+            }
+            else if (CanvasMenuScript.CountdownPanel.activeSelf)
+            {
+                StopCoroutine(countdown);
+                CanvasMenuScript.CountdownPanel.SetActive(false);
             }
             else
             {
@@ -407,7 +413,7 @@ public class BounceTheCandyScript : MonoBehaviour
 
         CanvasMenuScript.ShowCountdown();
 
-		StartCoroutine(CountdownIenum(CanvasMenuScript.CountdownAnimationLength,CanvasMenuScript.CountdownPanel));
+		countdown = StartCoroutine(CountdownIenum(CanvasMenuScript.CountdownAnimationLength,CanvasMenuScript.CountdownPanel));
 
     }
 

@@ -54,6 +54,7 @@ public class CountTheCandieScript : MonoBehaviour {
 	private List<int> IndexList;
 
     private CanvasMenuScript CanvasMenuScript;
+    private Coroutine countdown;
 
     private string PPname = "CountTheCandyFirst";
 
@@ -196,8 +197,8 @@ public class CountTheCandieScript : MonoBehaviour {
     }
 
     /// <summary>
-    /// Acts as a toggle: pauses if running, otherwise resumes through a countdown after the menu
-    /// animation finishes.
+    /// Acts as a toggle: pauses if running or counting down, otherwise resumes through a countdown
+    /// after the menu animation finishes.
     /// </summary>
     public void PauseTimer()
     {
@@ -209,6 +210,11 @@ public class CountTheCandieScript : MonoBehaviour {
                 Debug.Log("Timer On True");
                 timerOn = false;
 
+            }
+            else if (CanvasMenuScript.CountdownPanel.activeSelf)
+            {
+                StopCoroutine(countdown);
+                CanvasMenuScript.CountdownPanel.SetActive(false);
             }
             else if (timerOn == false)
             {
@@ -444,7 +450,7 @@ public class CountTheCandieScript : MonoBehaviour {
     {
         clickable = false;
         CanvasMenuScript.ShowCountdown();
-        StartCoroutine(CountdownIenum(CanvasMenuScript.CountdownAnimationLength, CanvasMenuScript.CountdownPanel));
+        countdown = StartCoroutine(CountdownIenum(CanvasMenuScript.CountdownAnimationLength, CanvasMenuScript.CountdownPanel));
     }
 
     /// <summary>

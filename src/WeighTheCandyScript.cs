@@ -48,6 +48,7 @@ public class WeighTheCandyScript : MonoBehaviour {
 
     //Task Panel
     private CanvasMenuScript CanvasMenuScript;
+    private Coroutine countdown;
 
     //Tutorial
     private string PPname = "WeighTheCandyFirst";
@@ -288,13 +289,18 @@ public class WeighTheCandyScript : MonoBehaviour {
 
     public void PauseTimer()
     {
-        // Acts as a toggle: it stops a running timer, otherwise it restarts the countdown after
-        // the menu animation.
+        // Acts as a toggle: it stops a running timer or a countdown still playing, otherwise it
+        // restarts the countdown after the menu animation.
         if (GameStarted)
         {
             if (timerOn)
             {
                 timerOn = false;
+            }
+            else if (CanvasMenuScript.CountdownPanel.activeSelf)
+            {
+                StopCoroutine(countdown);
+                CanvasMenuScript.CountdownPanel.SetActive(false);
             }
             else
             {
@@ -393,7 +399,7 @@ public class WeighTheCandyScript : MonoBehaviour {
         clickable = false;
         CanvasMenuScript.ShowCountdown();
 
-        StartCoroutine(CountdownIenum(CanvasMenuScript.CountdownAnimationLength, CanvasMenuScript.CountdownPanel));
+        countdown = StartCoroutine(CountdownIenum(CanvasMenuScript.CountdownAnimationLength, CanvasMenuScript.CountdownPanel));
     }
 
     IEnumerator CountdownIenum(float time, GameObject objectDisable)
