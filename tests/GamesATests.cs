@@ -152,16 +152,6 @@ public class GamesATests
     {
         Play.Fresh();
         Round.Begin(3);
-        // A pause while the resume countdown plays holds the clock until the next resume.
-        var menu = Play.Find("Canvas").GetComponent<CanvasMenuScript>();
-        Play.Do("send GameController PauseTimer", "send Canvas ShowPausePanel", "send Canvas ShowGameplayPanel",
-            "send GameController PauseTimer", "wait 1", "send GameController PauseTimer", "send Canvas ShowPausePanel");
-        string paused = menu.TimerText.text;
-        Play.Do("wait 3");
-        Assert.Equal((false, paused), (Play.Shown("CountdownPanel"), menu.TimerText.text));
-        Play.Do("send Canvas ShowGameplayPanel", "send GameController PauseTimer", "wait 2");
-        Assert.NotEqual(paused, menu.TimerText.text);
-
         string Flag() => Play.Find("TaskJewel").GetComponent<Image>().sprite.name;
         GameObject[] Jewels(bool sought) => Host.ActiveObjects
             .Where(j => j.GetComponent<WrapCandyClass>() != null).Where(j => Round.Sprite(j).EndsWith(Flag()) == sought).ToArray();

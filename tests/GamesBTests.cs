@@ -261,6 +261,25 @@ public class GamesBTests
     }
 
     [Fact]
+    public void APauseWhileTheResumeCountdownPlaysHoldsTheClockUntilTheNextResume()
+    {
+        Play.Fresh();
+        foreach (var game in new[] { 3, 6, 7, 9 })
+        {
+            Open(game);
+            var menu = Play.Find("Canvas").GetComponent<CanvasMenuScript>();
+            Play.Do("send GameController PauseTimer", "send Canvas ShowPausePanel", "send Canvas ShowGameplayPanel",
+                "send GameController PauseTimer", "wait 1", "send GameController PauseTimer", "send Canvas ShowPausePanel");
+            string paused = menu.TimerText.text;
+            Play.Do("wait 3");
+            Assert.Equal((game, false, paused), (game, Play.Shown("CountdownPanel"), menu.TimerText.text));
+            Play.Do("send Canvas ShowGameplayPanel", "send GameController PauseTimer", "wait 2");
+            Assert.NotEqual(paused, menu.TimerText.text);
+        }
+        Assert.Empty(Host.Errors);
+    }
+
+    [Fact]
     public void EachGameEndsOnTimeUpAndRestartsOnANewBoard()
     {
         Play.Fresh();
