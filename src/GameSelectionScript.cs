@@ -470,8 +470,8 @@ public class GameSelectionScript : MonoBehaviour
 
     /// <summary>
     /// The door index follows KEYS_REQUIRED_LEVEL, so door 0 is game 2. With enough keys, the door
-    /// plays its opening clip, is deactivated once the clip ends, and the unlock is saved at once
-    /// so SetDoorsForLevels keeps it open on later visits. Without enough keys, the phone vibrates,
+    /// plays its opening clip over the game's play button, now shown, is deactivated once the clip
+    /// ends, and the unlock is saved at once so SetDoorsForLevels keeps it open on later visits. Without enough keys, the phone vibrates,
     /// the door plays its closed clip and nothing is saved.
     /// </summary>
     public void PlayDoorLockAnim(int door)
@@ -480,6 +480,7 @@ public class GameSelectionScript : MonoBehaviour
         {
             DoorHolder[door].GetComponent<Animation>().Play("LockDoorOpen");
             StartCoroutine(DisableDoor(DoorHolder[door]));
+            PlayButtons[door].SetActive(true);
 
             GeneralSettings.UnlockedGames[door] = true;
             PlayerPrefs2.SetBoolArray("UnlockedGames",GeneralSettings.UnlockedGames);

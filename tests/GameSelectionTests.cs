@@ -47,6 +47,7 @@ public class GameSelectionTests
         // Game 2 is unlocked with enough keys; game 3 has enough keys but is not unlocked; game 10 is
         // unlocked without enough keys.
         Assert.Equal(new[] { false, true, true }, new[] { 0, 1, 8 }.Select(d => s.DoorHolder[d].activeSelf));
+        Assert.Equal(new[] { true, false, false }, new[] { 0, 1, 8 }.Select(d => s.PlayButtons[d].activeSelf));
         Assert.Equal(new[] { "1200 pts", "300 pts", "", "" }, new[] { s.GameScore1, s.GameScore2, s.GameScore3, s.GameScore10 }.Select(t => t.text));
         Assert.Equal("2500", s.TotalCoinsText.text);
         Assert.Equal("11/60", s.TotalKeysText.text);

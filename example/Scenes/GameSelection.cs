@@ -7,9 +7,9 @@ public static partial class Scenes
     /// <summary>
     /// The game selection: "GameSelection" holds GameSelectionScript, "MoveCenter" the carousel of
     /// the ten games Game1..Game10 (name, score, six keys, play button; from Game2 on a door with
-    /// the keys it needs, over the button), with arrows and page dots Page1..Page10; "SwipeArea"
-    /// takes the swipe; "RateScript" holds the rate dialog. The buttons only show where a player
-    /// taps; the README names what each one calls.
+    /// the keys it needs, and the button hidden until the door opens), with arrows and page dots
+    /// Page1..Page10; "SwipeArea" takes the swipe; "RateScript" holds the rate dialog. The buttons
+    /// only show where a player taps; the README names what each one calls.
     /// </summary>
     static void GameSelection()
     {
@@ -37,7 +37,7 @@ public static partial class Scenes
             Set("KeysGame" + (i + 1), Enumerable.Range(1, 6).Select(k => Build.Image("Key" + k, game, "KeyOff", k - 3.5f, 2)).ToArray());
             var play = Build.Button("PlayButton", game, "Play", 0, -3).gameObject;
             if (i == 0) continue;
-            selection.PlayButtons[i - 1] = play;
+            selection.PlayButtons[i - 1] = play.Hidden();
             var door = selection.DoorHolder[i - 1] = Build.Image("Door", game, "Door").gameObject;
             door.Clips(Build.Clip("LockDoorOpen", 0.5f), Build.Clip("LockDoorClose", 0.3f));
             Set("KeysNeededFor" + (i + 1), Build.Text("KeysNeeded", door, "", 0, -1));
