@@ -124,6 +124,7 @@ public class WeighTheCandyScript : MonoBehaviour {
             else
             {
                 CanvasMenuScript.SetTimeText(0);
+                clickable = false;
                 timerOn = false;
                 CalculateStars();
 

@@ -138,6 +138,7 @@ public static int totalCandies;
 				}
 			} else {
 				CanvasMenuScript.SetTimeText(0);
+				clickable = false;
 				timerOn = false;
 				CalculateStars();
 				CanvasMenuScript.CoinsEarned = coinsEarned;

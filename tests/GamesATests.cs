@@ -186,7 +186,12 @@ public class GamesATests
             Assert.Equal(++level, WrapTheCandyScript.currentLevel);
         }
         Assert.Equal(diamonds, GeneralSettings.AchiSum[3]);
-        Round.TimeUp(1, WrapTheCandyScript.currentScore);
+        int score = WrapTheCandyScript.currentScore;
+        Round.TimeUp(1, score);
+
+        // Once time is up the jewels take no taps.
+        Round.Tap(Host.ActiveObjects.First(j => j.GetComponent<WrapCandyClass>() is { isForSearch: true }));
+        Assert.Equal(score, WrapTheCandyScript.currentScore);
     }
 
     [Fact]

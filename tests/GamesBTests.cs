@@ -154,6 +154,12 @@ public class GamesBTests
         Play.Do("wait 0.5");
         Assert.All(chests, c => Assert.True(c == null));
         Assert.Equal(3, Chests().Length);
+
+        // Once time is up the chests take no taps.
+        Play.Do("wait 25");
+        Assert.True(Play.Shown("TimeUpPanel"));
+        TapChest(Chests()[0]);
+        Assert.Equal(390, WeighTheCandyScript.currentScore);
         Assert.Empty(Host.Errors);
     }
 
