@@ -209,6 +209,7 @@ public class BounceTheCandyScript : MonoBehaviour
             {
                 Debug.Log("Timer On True");
                 timerOn = false;
+                clickable = false;
             }
             else if (CanvasMenuScript.CountdownPanel.activeSelf)
             {

@@ -209,6 +209,7 @@ public class CountTheCandieScript : MonoBehaviour {
 
                 Debug.Log("Timer On True");
                 timerOn = false;
+                clickable = false;
 
             }
             else if (CanvasMenuScript.CountdownPanel.activeSelf)

@@ -126,6 +126,10 @@ public class GamesBTests
         Assert.Single(GameObject.FindGameObjectsWithTag("BoxCandy"));
         Assert.Single(GameObject.FindGameObjectsWithTag("BounceCandy"));
         Assert.EndsWith("[sound] ThrowSound\n[sound] CorrectSound\n", Play.Said());
+
+        // While paused the buttons throw nothing.
+        Play.Do("send GameController PauseTimer", "send Canvas ShowPausePanel", "tap buttonBounce" + Ring());
+        Assert.Equal(185, BounceTheCandyScript.currentScore);
         Assert.Empty(Host.Errors);
     }
 
@@ -263,6 +267,10 @@ public class GamesBTests
         Assert.Equal("650pts", Score);
         Assert.Equal(2, GeneralSettings.AchiSum[9]);
         Assert.Equal(2, Play.Said().Split("[sound] CorrectSound").Length - 1);
+
+        // While paused the buttons take no answer.
+        Play.Do("send GameController PauseTimer", "send Canvas ShowPausePanel", "tap Button" + Jewels());
+        Assert.Equal(650, CountTheCandieScript.currentScore);
         Assert.Empty(Host.Errors);
     }
 
