@@ -297,6 +297,7 @@ public class WeighTheCandyScript : MonoBehaviour {
             if (timerOn)
             {
                 timerOn = false;
+                clickable = false;
             }
             else if (CanvasMenuScript.CountdownPanel.activeSelf)
             {

@@ -193,6 +193,7 @@ public static int totalCandies;
 		if (GameStarted) {
 			if (timerOn) {
 				timerOn = false;
+				clickable = false;
 			} else if (CanvasMenuScript.CountdownPanel.activeSelf) {
 				StopCoroutine (countdown);
 				CanvasMenuScript.CountdownPanel.SetActive (false);

@@ -170,8 +170,13 @@ public class GamesATests
         (GeneralSettings.SoundOn, GeneralSettings.VibrationOn) = (true, true);
         Assert.Equal(0, WrapTheCandyScript.currentScore);
 
-        // A second tap on a found jewel while it leaves counts nothing.
+        // While paused the jewels take no taps; a second tap on a found jewel while it leaves
+        // counts nothing.
         var found = Jewels(true)[0];
+        Play.Do("send GameController PauseTimer", "send Canvas ShowPausePanel");
+        Round.Tap(found);
+        Assert.Equal(0, WrapTheCandyScript.currentScore);
+        Play.Do("send Canvas ShowGameplayPanel", "send GameController PauseTimer", "wait 2");
         Round.Tap(found);
         Round.Tap(found);
         Assert.Equal(80, WrapTheCandyScript.currentScore);

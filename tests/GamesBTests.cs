@@ -159,8 +159,11 @@ public class GamesBTests
         Assert.All(chests, c => Assert.True(c == null));
         Assert.Equal(3, Chests().Length);
 
-        // Once time is up the chests take no taps.
-        Play.Do("wait 25");
+        // While paused, or once time is up, the chests take no taps.
+        Play.Do("send GameController PauseTimer", "send Canvas ShowPausePanel");
+        TapChest(Chests()[0]);
+        Assert.Equal(390, WeighTheCandyScript.currentScore);
+        Play.Do("send Canvas ShowGameplayPanel", "send GameController PauseTimer", "wait 25");
         Assert.True(Play.Shown("TimeUpPanel"));
         TapChest(Chests()[0]);
         Assert.Equal(390, WeighTheCandyScript.currentScore);
