@@ -159,7 +159,7 @@ public class GameLeftRightMove : MonoBehaviour
 
 		// The new entry slides in from the left, as in RightButtonMove, but the index jumps
 		// straight to ind.
-		if(ind < IndexInCenter) // levo
+		if(ind < IndexInCenter && clickable) // levo
 		{
 			clickable = false;
 
@@ -173,7 +173,7 @@ public class GameLeftRightMove : MonoBehaviour
 
 			SetActivePage();
 		}
-		else if(ind > IndexInCenter) // desno
+		else if(ind > IndexInCenter && clickable) // desno
 		{
 			clickable = false;
 

@@ -12,7 +12,8 @@ public class GameSelectionTests
     }
 
 
-    static string[] PageTaps(params int[] pages) => pages.Select(p => "send MoveCenter MoveToIndex " + p).ToArray();
+    /// <summary>Taps the page dots one after another, each once the slide before it has ended.</summary>
+    static string[] PageTaps(params int[] pages) => pages.SelectMany(p => new[] { "send MoveCenter MoveToIndex " + p, "wait 0.4" }).ToArray();
 
     [Fact]
     public void PlayOpensTheSelectionAndTheBackKeyOrButtonGoesBack()
