@@ -57,6 +57,7 @@ public class CollecTheCandyScript : MonoBehaviour
     private int star6Required = Mathf.FloorToInt(10000);
 
     private CanvasMenuScript CanvasMenuScript;
+    private Coroutine countdown;
 
     private string PPname = "CollectTheCandyFirst";
 
@@ -184,6 +185,11 @@ public class CollecTheCandyScript : MonoBehaviour
         {
             if (timerOn == true)
                 timerOn = false;
+            else if (CanvasMenuScript.CountdownPanel.activeSelf)
+            {
+                StopCoroutine(countdown);
+                CanvasMenuScript.CountdownPanel.SetActive(false);
+            }
             else
                 StartCoroutine(Unpause());
         }
@@ -409,7 +415,7 @@ public class CollecTheCandyScript : MonoBehaviour
     {
         clickable = false;
         CanvasMenuScript.ShowCountdown();
-        StartCoroutine(CountdownIenum(CanvasMenuScript.CountdownAnimationLength, CanvasMenuScript.CountdownPanel));
+        countdown = StartCoroutine(CountdownIenum(CanvasMenuScript.CountdownAnimationLength, CanvasMenuScript.CountdownPanel));
     }
 
     /// <summary>

@@ -56,6 +56,7 @@ public class ColorTheCandyScript : MonoBehaviour {
     int numberOfColor1, numberOfColor2;
 
     CanvasMenuScript CanvasMenuScript;
+    private Coroutine countdown;
 
     float achiTime = 20f;
 
@@ -301,6 +302,11 @@ public class ColorTheCandyScript : MonoBehaviour {
                 Debug.Log("Timer On True");
                 timerOn = false;
             }
+            else if (CanvasMenuScript.CountdownPanel.activeSelf)
+            {
+                StopCoroutine(countdown);
+                CanvasMenuScript.CountdownPanel.SetActive(false);
+            }
             else
             {
                 Debug.Log("Unpause Before Coroutine");
@@ -327,7 +333,7 @@ public class ColorTheCandyScript : MonoBehaviour {
     public void ShowCountdown()
     {
         CanvasMenuScript.ShowCountdown();
-        StartCoroutine(CountdownIenum(CanvasMenuScript.CountdownAnimationLength, CanvasMenuScript.CountdownPanel));
+        countdown = StartCoroutine(CountdownIenum(CanvasMenuScript.CountdownAnimationLength, CanvasMenuScript.CountdownPanel));
     }
 
     /// <summary>

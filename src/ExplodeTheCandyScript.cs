@@ -62,6 +62,7 @@ public class ExplodeTheCandyScript : MonoBehaviour {
     public static int IndexForTaskcandy;
 
     private CanvasMenuScript CanvasMenuScript;
+    private Coroutine countdown;
 
     private string PPname = "ExplodeTheCandyFirst";
 
@@ -206,6 +207,11 @@ public class ExplodeTheCandyScript : MonoBehaviour {
             if (timerOn == true)
             {
                 timerOn = false;
+            }
+            else if (CanvasMenuScript.CountdownPanel.activeSelf)
+            {
+                StopCoroutine(countdown);
+                CanvasMenuScript.CountdownPanel.SetActive(false);
             }
             else if (timerOn == false)
             {
@@ -538,7 +544,7 @@ public class ExplodeTheCandyScript : MonoBehaviour {
     {
         clickable = false;
         CanvasMenuScript.ShowCountdown();
-        StartCoroutine(CountdownIenum(CanvasMenuScript.CountdownAnimationLength, CanvasMenuScript.CountdownPanel));
+        countdown = StartCoroutine(CountdownIenum(CanvasMenuScript.CountdownAnimationLength, CanvasMenuScript.CountdownPanel));
     }
 
     IEnumerator CountdownIenum(float time, GameObject objectDisable)

@@ -41,6 +41,7 @@ public class MatchTheCandyScript : MonoBehaviour
     public static bool CheckableForEnd;
 
     CanvasMenuScript CanvasMenuScript;
+    private Coroutine countdown;
 
     private void Start()
     {
@@ -150,6 +151,11 @@ public class MatchTheCandyScript : MonoBehaviour
             if (timerOn == true)
             {
                 timerOn = false;
+            }
+            else if (CanvasMenuScript.CountdownPanel.activeSelf)
+            {
+                StopCoroutine(countdown);
+                CanvasMenuScript.CountdownPanel.SetActive(false);
             }
             else
             {
@@ -333,7 +339,7 @@ public class MatchTheCandyScript : MonoBehaviour
     public void ShowCountdown()
     {
         CanvasMenuScript.ShowCountdown();
-        StartCoroutine(CountdownIenum(CanvasMenuScript.CountdownAnimationLength, CanvasMenuScript.CountdownPanel));
+        countdown = StartCoroutine(CountdownIenum(CanvasMenuScript.CountdownAnimationLength, CanvasMenuScript.CountdownPanel));
     }
     IEnumerator CountdownIenum(float time, GameObject objectDisable)
     {

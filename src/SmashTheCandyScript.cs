@@ -62,6 +62,7 @@ public class SmashTheCandyScript : MonoBehaviour
 
     //canvas things
     private CanvasMenuScript CanvasMenuScript;
+    private Coroutine countdown;
 
     void Start()
     {
@@ -246,6 +247,12 @@ public class SmashTheCandyScript : MonoBehaviour
             if(timerOn) {
 
                 timerOn = false;
+
+            }
+            else if(CanvasMenuScript.CountdownPanel.activeSelf) {
+
+                StopCoroutine(countdown);
+                CanvasMenuScript.CountdownPanel.SetActive(false);
 
             }
             else {
@@ -721,7 +728,7 @@ public class SmashTheCandyScript : MonoBehaviour
 
         CanvasMenuScript.ShowCountdown();
 
-        StartCoroutine(CountdownIenum(CanvasMenuScript.CountdownAnimationLength, CanvasMenuScript.CountdownPanel));
+        countdown = StartCoroutine(CountdownIenum(CanvasMenuScript.CountdownAnimationLength, CanvasMenuScript.CountdownPanel));
 
 
     }

@@ -52,6 +52,7 @@ public class TapTheCandyScript : MonoBehaviour {
 	public static int totalStarsWon;
 
 	private CanvasMenuScript CanvasMenuScript;
+	private Coroutine countdown;
 
 	// Use this for initialization
 	void Start () 
@@ -305,6 +306,11 @@ public class TapTheCandyScript : MonoBehaviour {
 			{
 				Debug.Log("Timer On True");
 				timerOn = false;
+			}
+			else if (CanvasMenuScript.CountdownPanel.activeSelf)
+			{
+				StopCoroutine(countdown);
+				CanvasMenuScript.CountdownPanel.SetActive(false);
 			}
 			else
 			{
@@ -648,7 +654,7 @@ public class TapTheCandyScript : MonoBehaviour {
 	{
 		CanvasMenuScript.ShowCountdown ();
 
-		StartCoroutine (CountdownIenum (global::CanvasMenuScript.CountdownAnimationLength, CanvasMenuScript.CountdownPanel));
+		countdown = StartCoroutine (CountdownIenum (global::CanvasMenuScript.CountdownAnimationLength, CanvasMenuScript.CountdownPanel));
 
 	}
 

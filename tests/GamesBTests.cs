@@ -281,7 +281,7 @@ public class GamesBTests
     public void APauseWhileTheResumeCountdownPlaysHoldsTheClockUntilTheNextResume()
     {
         Play.Fresh();
-        foreach (var game in new[] { 3, 6, 7, 9 })
+        for (int game = 0; game < 10; game++)
         {
             Open(game);
             var menu = Play.Find("Canvas").GetComponent<CanvasMenuScript>();
