@@ -117,6 +117,7 @@ public class CollecTheCandyScript : MonoBehaviour
             {
                 // Clamps the display to 0 because the last subtraction can undershoot.
                 CanvasMenuScript.SetTimeText(0);
+                clickable = false;
                 timerOn = false;
                 //open time up panel
                 CalculateStars();
@@ -184,7 +185,10 @@ public class CollecTheCandyScript : MonoBehaviour
         if (GameStarted == true)
         {
             if (timerOn == true)
+            {
                 timerOn = false;
+                clickable = false;
+            }
             else if (CanvasMenuScript.CountdownPanel.activeSelf)
             {
                 StopCoroutine(countdown);

@@ -123,6 +123,7 @@ public class ExplodeTheCandyScript : MonoBehaviour {
             else if (timerFloat <= 0.0f)
             {
                 CanvasMenuScript.SetTimeText(0.0f);
+                clickable = false;
                 timerOn = false;
                 CalculateStars();
                 CanvasMenuScript.CoinsEarned = coinsEarned;
@@ -207,6 +208,7 @@ public class ExplodeTheCandyScript : MonoBehaviour {
             if (timerOn == true)
             {
                 timerOn = false;
+                clickable = false;
             }
             else if (CanvasMenuScript.CountdownPanel.activeSelf)
             {

@@ -138,6 +138,11 @@ public class GamesATests
         Assert.NotEqual(front, Front());
         Assert.Equal(4, Round.Tagged("CollectCandy").Length);
 
+        // While paused, or once time is up, the boxes take no taps.
+        Play.Do("send GameController PauseTimer", "send Canvas ShowPausePanel", "tap Box" + Box(), "wait 0.4");
+        Assert.Equal(105, CollecTheCandyScript.currentScore);
+        Play.Do("send Canvas ShowGameplayPanel", "send GameController PauseTimer", "wait 2");
+
         while (CollecTheCandyScript.currentScore < 2500)
         {
             blue += Box() == 2 ? 1 : 0;
@@ -145,6 +150,8 @@ public class GamesATests
         }
         Assert.Equal(blue, GeneralSettings.AchiSum[2]);
         Round.TimeUp(1, 24 * 105);
+        Play.Do("tap Box" + Box(), "wait 0.4");
+        Assert.Equal(24 * 105, CollecTheCandyScript.currentScore);
     }
 
     [Fact]

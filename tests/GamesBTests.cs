@@ -68,8 +68,19 @@ public class GamesBTests
         Play.Do("wait 0.3");
         Assert.All(jewels, j => Assert.True(j == null));
         task = Play.Find("TaskJewel").GetComponent<Image>().sprite.name;
-        Tap(GameObject.FindGameObjectsWithTag("ExplodeCandy").First(j => SpriteOf(j) == task));
-        Assert.Equal((right.Count + 1) * 60 + "pts", Score);
+        var next = GameObject.FindGameObjectsWithTag("ExplodeCandy").Where(j => SpriteOf(j) == task).ToList();
+        Tap(next[0]);
+        int score = (right.Count + 1) * 60;
+        Assert.Equal(score + "pts", Score);
+
+        // While paused, or once time is up, the jewels take no taps.
+        Play.Do("send GameController PauseTimer", "send Canvas ShowPausePanel");
+        Tap(next[1]);
+        Assert.Equal(score, ExplodeTheCandyScript.currentScore);
+        Play.Do("send Canvas ShowGameplayPanel", "send GameController PauseTimer", "wait 25");
+        Assert.True(Play.Shown("TimeUpPanel"));
+        Tap(next[1]);
+        Assert.Equal(score, ExplodeTheCandyScript.currentScore);
         Assert.Empty(Host.Errors);
     }
 
