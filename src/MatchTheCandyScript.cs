@@ -103,6 +103,7 @@ public class MatchTheCandyScript : MonoBehaviour
                 // explicitly. Clearing timerOn makes this branch run only once per expiry.
                 CanvasMenuScript.SetTimeText(0f);
                 timerOn = false;
+                clickable = false;
 
                 CalculateStars();
 
@@ -151,6 +152,7 @@ public class MatchTheCandyScript : MonoBehaviour
             if (timerOn == true)
             {
                 timerOn = false;
+                clickable = false;
             }
             else if (CanvasMenuScript.CountdownPanel.activeSelf)
             {
@@ -346,8 +348,9 @@ public class MatchTheCandyScript : MonoBehaviour
         yield return new WaitForSeconds(time);
         CanvasMenuScript.CloseCountdown();
         // The clock stays stopped until the countdown animation has finished, so time spent on the
-        // countdown is never counted.
+        // countdown is never counted; drags stopped by a pause or time up come back with it.
         timerOn = true;
+        clickable = true;
 
     }
     IEnumerator Unpause()

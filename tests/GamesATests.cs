@@ -221,6 +221,11 @@ public class GamesATests
         Assert.Equal((start, 0), (jewel.transform.position, MatchTheCandyScript.currentScore));
         Assert.Contains("[sound] WrongSound\n[phone] vibrates", Play.Said());
 
+        // While paused the jewels take no drags.
+        Play.Do("send GameController PauseTimer", "send Canvas ShowPausePanel", "drag ObjekatZaPrevlacenje1 Ram1");
+        Assert.Equal((start, 0), (jewel.transform.position, MatchTheCandyScript.currentScore));
+        Play.Do("send Canvas ShowGameplayPanel", "send GameController PauseTimer", "wait 2");
+
         Play.Do("drag ObjekatZaPrevlacenje1 Ram1");
         Assert.Equal(Play.Find("Ram1").transform.position.x, jewel.transform.position.x);
         Assert.Equal(165, MatchTheCandyScript.currentScore);
@@ -236,5 +241,7 @@ public class GamesATests
             Assert.Equal(level, GeneralSettings.AchiSum[4]);
         }
         Round.TimeUp(1, 26 * 165);
+        Play.Do("drag ObjekatZaPrevlacenje2 Ram2");
+        Assert.Equal(26 * 165, MatchTheCandyScript.currentScore);
     }
 }
