@@ -29,8 +29,8 @@ public class SmashObjectClass : MonoBehaviour
     void OnMouseDown()
     {
         // One tap per appearance: both a hit and a miss lock further taps until SetStyle is called
-        // again.
-        if (!objectClicked)
+        // again. Taps count only while the timer runs.
+        if (!objectClicked && SmashTheCandyScript.timerOn)
         {
             if (isUp)
             {

@@ -236,6 +236,11 @@ public class GamesBTests
         Play.Do("tap " + risen.name);
         Assert.Equal("210pts", Score);
         Assert.True(Playing("Miss" + risen.name.Substring(6), "MissMark"));
+
+        // While paused the jewels take no taps.
+        var up = WaitFor(IsUp);
+        Play.Do("send GameController PauseTimer", "send Canvas ShowPausePanel", "tap " + up.name);
+        Assert.Equal(210, SmashTheCandyScript.currentScore);
         Assert.Empty(Host.Errors);
     }
 
