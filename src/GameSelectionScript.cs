@@ -471,8 +471,8 @@ public class GameSelectionScript : MonoBehaviour
     /// <summary>
     /// The door index follows KEYS_REQUIRED_LEVEL, so door 0 is game 2. With enough keys, the door
     /// plays its opening clip over the game's play button, now shown, is deactivated once the clip
-    /// ends, and the unlock is saved at once so SetDoorsForLevels keeps it open on later visits. Without enough keys, the phone vibrates,
-    /// the door plays its closed clip and nothing is saved.
+    /// ends, and the unlock is saved at once so SetDoorsForLevels keeps it open on later visits.
+    /// Without enough keys, the phone vibrates, the door plays its closed clip and nothing is saved.
     /// </summary>
     public void PlayDoorLockAnim(int door)
     {
