@@ -454,9 +454,11 @@ public static int totalCandies;
 			k++;
 		}
 		
-		// Input opens before the level's countdown ends; ShowCountdown turns it off again during
-		// the countdown.
-		clickable = true;
+		// Input opens only while the timer runs, so a level built during a pause or after time up
+		// stays locked until a countdown ends.
+		if (timerOn) {
+			clickable = true;
+		}
 	}
 
 	public void ShowTutorial () {

@@ -177,18 +177,20 @@ public class GamesATests
         (GeneralSettings.SoundOn, GeneralSettings.VibrationOn) = (true, true);
         Assert.Equal(0, WrapTheCandyScript.currentScore);
 
-        // While paused the jewels take no taps; a second tap on a found jewel while it leaves
-        // counts nothing.
-        var found = Jewels(true)[0];
-        Play.Do("send GameController PauseTimer", "send Canvas ShowPausePanel");
-        Round.Tap(found);
-        Assert.Equal(0, WrapTheCandyScript.currentScore);
-        Play.Do("send Canvas ShowGameplayPanel", "send GameController PauseTimer", "wait 2");
-        Round.Tap(found);
-        Round.Tap(found);
+        // A second tap on a found jewel while it leaves counts nothing. A pause as the last one
+        // leaves: the next board takes no taps until the resume.
+        var first = Jewels(true);
+        int diamonds = Flag() == "Diamond" ? first.Length : 0, level = 2;
+        Round.Tap(first[0]);
+        Round.Tap(first[0]);
         Assert.Equal(80, WrapTheCandyScript.currentScore);
+        foreach (var jewel in first.Skip(1)) Round.Tap(jewel);
+        Play.Do("send GameController PauseTimer", "send Canvas ShowPausePanel", "wait 0.35");
+        Assert.Equal(2, WrapTheCandyScript.currentLevel);
+        Round.Tap(Host.ActiveObjects.First(j => j.GetComponent<WrapCandyClass>() is { isForSearch: true }));
+        Assert.Equal(first.Length * 80, WrapTheCandyScript.currentScore);
+        Play.Do("send Canvas ShowGameplayPanel", "send GameController PauseTimer", "wait 2");
 
-        int diamonds = 0, level = 1;
         while (WrapTheCandyScript.currentScore < 3000)
         {
             var sought = Jewels(true);
