@@ -112,7 +112,11 @@ public class CollectBoxClass : MonoBehaviour
         Destroy(obj);
         move = true;
         instantiate = true;
-        CollecTheCandyScript.clickable = true;
+        // Taps come back only while the timer runs, so a paused or finished game stays locked.
+        if (CollecTheCandyScript.timerOn)
+        {
+            CollecTheCandyScript.clickable = true;
+        }
     }
 
     IEnumerator CreateNewCandy(GameObject obj)

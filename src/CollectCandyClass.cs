@@ -12,11 +12,15 @@ public class CollectCandyClass : MonoBehaviour
     }
 
     /// <summary>
-    /// Called from an animation event to re-enable taps after a wrong-tap wiggle.
+    /// Called from an animation event to re-enable taps after a wrong-tap wiggle, only while the
+    /// timer runs.
     /// </summary>
     public void turnClickOn()
     {
-        CollecTheCandyScript.clickable = true;
+        if (CollecTheCandyScript.timerOn)
+        {
+            CollecTheCandyScript.clickable = true;
+        }
     }
 
     public void ThrowSound()

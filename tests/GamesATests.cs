@@ -138,10 +138,19 @@ public class GamesATests
         Assert.NotEqual(front, Front());
         Assert.Equal(4, Round.Tagged("CollectCandy").Length);
 
-        // While paused, or once time is up, the boxes take no taps.
-        Play.Do("send GameController PauseTimer", "send Canvas ShowPausePanel", "tap Box" + Box(), "wait 0.4");
+        // While paused, even once a wiggle or a hit's clip ends, or once time is up, the boxes
+        // take no taps.
+        void PauseAfterAndTap(string step)
+        {
+            Play.Do(step, "send GameController PauseTimer", "send Canvas ShowPausePanel", "wait 0.4");
+            Play.Do("tap Box" + Box(), "wait 0.4", "send Canvas ShowGameplayPanel", "send GameController PauseTimer", "wait 2");
+        }
+        PauseAfterAndTap("wait 0.02");
+        PauseAfterAndTap("tap Box" + (Box() % 4 + 1));
         Assert.Equal(105, CollecTheCandyScript.currentScore);
-        Play.Do("send Canvas ShowGameplayPanel", "send GameController PauseTimer", "wait 2");
+        blue += Box() == 2 ? 1 : 0;
+        PauseAfterAndTap("tap Box" + Box());
+        Assert.Equal(210, CollecTheCandyScript.currentScore);
 
         while (CollecTheCandyScript.currentScore < 2500)
         {
