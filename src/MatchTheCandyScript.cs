@@ -158,6 +158,7 @@ public class MatchTheCandyScript : MonoBehaviour
             {
                 StopCoroutine(countdown);
                 CanvasMenuScript.CountdownPanel.SetActive(false);
+                clickable = false;
             }
             else
             {

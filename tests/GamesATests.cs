@@ -254,5 +254,10 @@ public class GamesATests
         Round.TimeUp(1, 26 * 165);
         Play.Do("drag ObjekatZaPrevlacenje2 Ram2");
         Assert.Equal(26 * 165, MatchTheCandyScript.currentScore);
+
+        // A pause during the restart's countdown stops the drags too.
+        Play.Do("send Canvas ShowGameplayPanel", "send GameController RestartGame", "wait 0.5",
+            "send GameController PauseTimer", "send Canvas ShowPausePanel", "drag ObjekatZaPrevlacenje1 Ram1");
+        Assert.Equal(0, MatchTheCandyScript.currentScore);
     }
 }
