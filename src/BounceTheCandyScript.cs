@@ -284,7 +284,7 @@ public class BounceTheCandyScript : MonoBehaviour
        boxObjectInstance =  Instantiate(BoxObject, BoxPositions.ElementAt(boxPosition).transform.position, Quaternion.identity);
        // Parents the ring under boxPos1 to boxPos3, the name being the chosen index plus one.
        boxObjectInstance.transform.parent = GameObject.Find("boxPos" + (boxPosition + 1)).transform;
-       candyObjectInstance = (GameObject)Instantiate(CandyObject, CandyPos.transform.position, Quaternion.identity);
+       candyObjectInstance = Instantiate(CandyObject, CandyPos.transform.position, Quaternion.identity);
         candyObjectInstance.transform.parent = GameObject.Find("candyPos").transform;
         // Input is turned back on only while the timer runs; otherwise the countdown coroutine
         // does it.

@@ -12,7 +12,7 @@ public class CandyObject : MonoBehaviour {
 	void Start () 
     {
         // The int overload excludes the upper bound, so the index is always valid.
-        int spriteNumber = (int)Random.Range(0, this.sprites.Length);
+        int spriteNumber = Random.Range(0, this.sprites.Length);
         this.gameObject.GetComponent<SpriteRenderer>().sprite = sprites[spriteNumber];
 	}
 	

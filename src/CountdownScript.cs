@@ -5,10 +5,6 @@ using UnityEngine;
 /// </summary>
 public class CountdownScript : MonoBehaviour {
 
-    public CountdownScript()
-    {
-    }
-
     public void PlayCountdownSound()
     {
         SoundManager.PlayCountdownClip();

@@ -119,7 +119,7 @@ public class SmashTheCandyScript : MonoBehaviour
         // used by ActiveObjectList.
         for(int i = 0; i < CandyPositions.Count(); i++) {
 
-            GameObject objectToInstantiate = Instantiate(CandyForInstance, CandyPositions.ElementAt(i).position, CandyForInstance.transform.localRotation) as GameObject;
+            GameObject objectToInstantiate = Instantiate(CandyForInstance, CandyPositions.ElementAt(i).position, CandyForInstance.transform.localRotation);
 
             objectToInstantiate.name = "Candy_" + i;
 

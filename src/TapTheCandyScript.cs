@@ -248,14 +248,14 @@ public class TapTheCandyScript : MonoBehaviour {
 				timerOn = false;
 				CalculateStars ();
 
-				global::CanvasMenuScript.CoinsEarned = coinsEarned;
-				global::CanvasMenuScript.KeysEarned = totalStarsWon;
-				global::CanvasMenuScript.PointsEarned = currentScore;
+				CanvasMenuScript.CoinsEarned = coinsEarned;
+				CanvasMenuScript.KeysEarned = totalStarsWon;
+				CanvasMenuScript.PointsEarned = currentScore;
 
 				// When an achievement panel is showing, the time-up panel is held back. The else
 				// branch below shows it once achiShown is set and the achievement panel has
 				// closed.
-				if(global::CanvasMenuScript.isAchiOn == false)
+				if(CanvasMenuScript.isAchiOn == false)
 				{
 					Debug.Log("nije achi on");
 					CanvasMenuScript.ShowTimeUpPanel();
@@ -264,12 +264,12 @@ public class TapTheCandyScript : MonoBehaviour {
 		}
 		else
 		{
-			if(global::CanvasMenuScript.achiShown)
+			if(CanvasMenuScript.achiShown)
 			{
-				if(global::CanvasMenuScript.isAchiOn == false)
+				if(CanvasMenuScript.isAchiOn == false)
 				{
 					Debug.Log("trebalo bi da udje ovde...");
-					global::CanvasMenuScript.achiShown = false;
+					CanvasMenuScript.achiShown = false;
 					CanvasMenuScript.ShowTimeUpPanel();
 				}
 			}
@@ -328,7 +328,7 @@ public class TapTheCandyScript : MonoBehaviour {
 			// Adding 5 seconds lifts the clock above zero again, so the countdown restarts the
 			// running timer.
 			timerFloat += 5;
-			global::CanvasMenuScript.BonusTimeUsed++;
+			CanvasMenuScript.BonusTimeUsed++;
 			CanvasMenuScript.ShowGameplayPanel();
 			ShowCountdown();
 			GeneralSettingsScript.SubCoinsForBonusTime ();
@@ -536,7 +536,7 @@ public class TapTheCandyScript : MonoBehaviour {
 		// Single-tap jewels go first, then two-tap, then three-tap.
 		for (int i = 0; i < immutLength; i++) {
 			int randForInstantiate = Random.Range(0, newList.Count);
-			GameObject obj = Instantiate (Candies [0], new Vector3(newList.ElementAt(randForInstantiate).x, newList.ElementAt(randForInstantiate).y, 0), Quaternion.identity) as GameObject;
+			GameObject obj = Instantiate (Candies [0], new Vector3(newList.ElementAt(randForInstantiate).x, newList.ElementAt(randForInstantiate).y, 0), Quaternion.identity);
 			obj.transform.parent = CandyHolder.transform;
 			obj.name = "CandyOne" + i;
 			newList.RemoveAt(randForInstantiate);
@@ -544,7 +544,7 @@ public class TapTheCandyScript : MonoBehaviour {
 
 		for (int i = 0; i < rand; i++) {
 			int randForInstantiate = Random.Range(0, newList.Count);
-			GameObject obj = Instantiate (Candies [1], new Vector3(newList.ElementAt(randForInstantiate).x, newList.ElementAt(randForInstantiate).y, 0), Quaternion.identity) as GameObject;
+			GameObject obj = Instantiate (Candies [1], new Vector3(newList.ElementAt(randForInstantiate).x, newList.ElementAt(randForInstantiate).y, 0), Quaternion.identity);
 			obj.transform.parent = CandyHolder.transform;
 			obj.name = "CandyTwo" + i;
 			newList.RemoveAt(randForInstantiate);
@@ -552,7 +552,7 @@ public class TapTheCandyScript : MonoBehaviour {
 
 		for (int i = 0; i < rand2; i++) {
 			int randForInstantiate = Random.Range(0, newList.Count);
-			GameObject obj = Instantiate (Candies [2], new Vector3(newList.ElementAt(randForInstantiate).x, newList.ElementAt(randForInstantiate).y, 0), Quaternion.identity) as GameObject;
+			GameObject obj = Instantiate (Candies [2], new Vector3(newList.ElementAt(randForInstantiate).x, newList.ElementAt(randForInstantiate).y, 0), Quaternion.identity);
 			obj.transform.parent = CandyHolder.transform;
 			obj.name = "CandyThree" + i;
 			newList.RemoveAt(randForInstantiate);
@@ -563,7 +563,7 @@ public class TapTheCandyScript : MonoBehaviour {
 	{
 		// While the game is running, the tutorial opens only when the canvas allows it. Before the
 		// first start it always opens.
-		if (global::CanvasMenuScript.infoClickable || (GameStarted == false)) {
+		if (CanvasMenuScript.infoClickable || (GameStarted == false)) {
 			PauseTimer ();
 			CanvasMenuScript.ShowTutorial ();
 		}
@@ -654,7 +654,7 @@ public class TapTheCandyScript : MonoBehaviour {
 	{
 		CanvasMenuScript.ShowCountdown ();
 
-		countdown = StartCoroutine (CountdownIenum (global::CanvasMenuScript.CountdownAnimationLength, CanvasMenuScript.CountdownPanel));
+		countdown = StartCoroutine (CountdownIenum (CanvasMenuScript.CountdownAnimationLength, CanvasMenuScript.CountdownPanel));
 
 	}
 
@@ -671,7 +671,7 @@ public class TapTheCandyScript : MonoBehaviour {
 	IEnumerator Unpause()
 	{
 		// The wait lets the menu's close animation finish before the countdown starts.
-		yield return new WaitForSeconds (global::CanvasMenuScript.MenuOpenAnimationLength);
+		yield return new WaitForSeconds (CanvasMenuScript.MenuOpenAnimationLength);
 		ShowCountdown();
 	}
 }

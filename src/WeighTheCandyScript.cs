@@ -244,9 +244,6 @@ public class WeighTheCandyScript : MonoBehaviour {
         // Sorted ascending, so the index of a weight equals its click rank.
         weightsList.Sort();
 
-        // w refers to the same list as weightsList, not a copy; removing from w also shortens
-        // weightsList.
-        ArrayList w = weightsList;
         List<Transform> sackPositionList = sackPositions.ToList();
 
         int posNum = 0;
@@ -260,14 +257,14 @@ public class WeighTheCandyScript : MonoBehaviour {
             // Each position is taken once, so sackPositions needs at least totalSacks entries or
             // ElementAt throws.
             posNum = Random.Range(0, sackPositionList.Count);
-            GameObject o = (GameObject)Instantiate(SackObject, sackPositionList.ElementAt(posNum).transform.position, Quaternion.identity);
+            GameObject o = Instantiate(SackObject, sackPositionList.ElementAt(posNum).transform.position, Quaternion.identity);
             o.transform.SetParent(sackPositionList.ElementAt(posNum));
             sackPositionList.RemoveAt(posNum);
 
-            o.GetComponent<WeighClickClass>().weighText.text = (w[weighIndex].ToString() + "g");
-            o.GetComponent<WeighClickClass>().weighTextShadow.text = (w[weighIndex].ToString() + "g");
-            o.GetComponent<WeighClickClass>().inOrder = weightsList.IndexOf(w[weighIndex]);
-            w.RemoveAt(weighIndex);
+            o.GetComponent<WeighClickClass>().weighText.text = (weightsList[weighIndex].ToString() + "g");
+            o.GetComponent<WeighClickClass>().weighTextShadow.text = (weightsList[weighIndex].ToString() + "g");
+            o.GetComponent<WeighClickClass>().inOrder = weightsList.IndexOf(weightsList[weighIndex]);
+            weightsList.RemoveAt(weighIndex);
             weighIndex--;
         }
 

@@ -114,7 +114,7 @@ public static int totalCandies;
 		// Sixteen jewels are created once and reused for every level, so no level may place more
 		// than sixteen.
 		for (int j = 0; j < 16; j++) {
-			GameObject tempCandy = Instantiate(candyForInstance) as GameObject;
+			GameObject tempCandy = Instantiate(candyForInstance);
 			tempCandy.name = "Jewel_" + j;
 			InstantiatedObjectList.Add(tempCandy);
 			tempCandy.SetActive(false);
