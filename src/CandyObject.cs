@@ -23,7 +23,7 @@ public class CandyObject : MonoBehaviour {
 
     public void CorrectSound()
     {
-        SoundManager.PlayCrrectClip();
+        SoundManager.PlayCorrectClip();
     }
 
     public void WrongSound()

@@ -30,7 +30,7 @@ public class CollectCandyClass : MonoBehaviour
 
     public void CorrectSound()
     {
-        SoundManager.PlayCrrectClip();
+        SoundManager.PlayCorrectClip();
     }
 
 

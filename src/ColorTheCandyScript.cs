@@ -45,7 +45,7 @@ public class ColorTheCandyScript : MonoBehaviour {
     public static bool timerOn = false;
 
     public float timeAdd = 1.0f;
-    public static Vector2 numberOfColloredCandies;
+    public static Vector2 numberOfColoredCandies;
     public static int currentScore = 0;
     public int totalCandies = 0;
     public static int coinsEarned = 0;
@@ -490,20 +490,20 @@ public class ColorTheCandyScript : MonoBehaviour {
         for (int i = 0; i < numberOfColor1; i++)
         {
             int randomCandy = Random.Range(0, list.Count);
-            GameObject instace = Instantiate(Candy, new Vector3(list.ElementAt(randomCandy).x, list.ElementAt(randomCandy).y, 0), Quaternion.identity);
-            instace.transform.parent = CandyHolder.transform;
-            instace.GetComponent<CandyForCollorClass>().colorTheCandy(1);
-            instace.transform.Find("JewelShine").gameObject.GetComponent<JewelShineScript>().SetShine(randomJewel);
+            GameObject instance = Instantiate(Candy, new Vector3(list.ElementAt(randomCandy).x, list.ElementAt(randomCandy).y, 0), Quaternion.identity);
+            instance.transform.parent = CandyHolder.transform;
+            instance.GetComponent<CandyForCollorClass>().colorTheCandy(1);
+            instance.transform.Find("JewelShine").gameObject.GetComponent<JewelShineScript>().SetShine(randomJewel);
             list.RemoveAt(randomCandy);
         }
 
         for (int i = 0; i < numberOfColor2; i++)
         {
             int randomCandy = Random.Range(0, list.Count);
-            GameObject instace = Instantiate(Candy, new Vector3(list.ElementAt(randomCandy).x, list.ElementAt(randomCandy).y, 0), Quaternion.identity);
-            instace.transform.parent = CandyHolder.transform;
-            instace.GetComponent<CandyForCollorClass>().colorTheCandy(2);
-            instace.transform.Find("JewelShine").gameObject.GetComponent<JewelShineScript>().SetShine(randomJewel);
+            GameObject instance = Instantiate(Candy, new Vector3(list.ElementAt(randomCandy).x, list.ElementAt(randomCandy).y, 0), Quaternion.identity);
+            instance.transform.parent = CandyHolder.transform;
+            instance.GetComponent<CandyForCollorClass>().colorTheCandy(2);
+            instance.transform.Find("JewelShine").gameObject.GetComponent<JewelShineScript>().SetShine(randomJewel);
             list.RemoveAt(randomCandy);
         }
     }
@@ -546,7 +546,7 @@ public class ColorTheCandyScript : MonoBehaviour {
             {
                 Destroy(Candies.ElementAt(i));
             }
-            SoundManager.PlayCrrectClip();
+            SoundManager.PlayCorrectClip();
             currentLevel++;
             InstantiateLevel(currentLevel);
         }

@@ -27,7 +27,7 @@ public class CountTheCandieButtonScript : MonoBehaviour {
             // The label text must parse as an integer, or int.Parse throws.
             if (CountTheCandieScript.totalCandies == int.Parse(gameObject.transform.Find("NumberText").GetComponent<TextMesh>().text))
             {
-                SoundManager.PlayCrrectClip();
+                SoundManager.PlayCorrectClip();
                 CountTheCandieScript.clickable = false;
                 CountTheCandieScript.currentLevel++;
                 GameObject.Find("GeneralSettings").GetComponent<GeneralSettings>().AddToAchiNumber(1);

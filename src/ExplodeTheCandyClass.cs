@@ -46,7 +46,7 @@ public class ExplodeTheCandyClass : MonoBehaviour {
                         ExplodeTheCandyScript.clickable = false;
                         ExplodeTheCandyScript.currentLevel += 1;
                         GameController.GetComponent<ExplodeTheCandyScript>().InstantiateLevel();
-                        SoundManager.PlayCrrectClip();
+                        SoundManager.PlayCorrectClip();
                     }
 
                 }

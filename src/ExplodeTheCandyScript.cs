@@ -335,12 +335,12 @@ public class ExplodeTheCandyScript : MonoBehaviour {
         {
             // Drawing without repeats requires CandyPositions to hold at least totalCandies + 1
             // entries, one spare for the bomb, or these loops never end.
-            int temIndex = UnityEngine.Random.Range(0, CandyPositions.Count());
-            while (CorrectCandyPositions.Contains(temIndex))
+            int tempIndex = UnityEngine.Random.Range(0, CandyPositions.Count());
+            while (CorrectCandyPositions.Contains(tempIndex))
             {
-                temIndex = UnityEngine.Random.Range(0, CandyPositions.Count());
+                tempIndex = UnityEngine.Random.Range(0, CandyPositions.Count());
             }
-            CorrectCandyPositions.Add(temIndex);
+            CorrectCandyPositions.Add(tempIndex);
         }
 
         //Get position for the Bomb

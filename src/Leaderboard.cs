@@ -6,7 +6,7 @@ using UnityEngine;
 
 public class Leaderboard : MonoBehaviour
 {
-	public static bool LogedInGP = false;
+	public static bool LoggedInGP = false;
 
     public static string leaderboardId = string.Empty;
     public static string[] achievementIds = null;

@@ -355,11 +355,11 @@ public class MoveCandy : MonoBehaviour
         {
             if (Reseno1 & Reseno2 & Reseno3)
             {
-                SoundManager.PlayCrrectClip();
+                SoundManager.PlayCorrectClip();
                 
                 // The round ends by clearing the objects through PositionAndInstantiate on
                 // GameController and then adding 1 through GeneralSettings, found by name.
-                GameController.GetComponent<PositionAndInstantiate>().DestoryObjects();
+                GameController.GetComponent<PositionAndInstantiate>().DestroyObjects();
                 GameObject.Find("GeneralSettings").GetComponent<GeneralSettings>().AddToAchiNumber(1);
 
 
@@ -370,8 +370,8 @@ public class MoveCandy : MonoBehaviour
             // Mode 2 also needs slot 4, with the same sound, clear and progress steps.
             if (Reseno1 & Reseno2 & Reseno3 & Reseno4)
             {
-                SoundManager.PlayCrrectClip();
-                GameController.GetComponent<PositionAndInstantiate>().DestoryObjects();
+                SoundManager.PlayCorrectClip();
+                GameController.GetComponent<PositionAndInstantiate>().DestroyObjects();
                 GameObject.Find("GeneralSettings").GetComponent<GeneralSettings>().AddToAchiNumber(1);
             }
         }
@@ -380,8 +380,8 @@ public class MoveCandy : MonoBehaviour
             // Mode 3 needs all five Reseno flags before it ends the round.
             if (Reseno1 & Reseno2 & Reseno3 & Reseno4 & Reseno5)
             {
-                SoundManager.PlayCrrectClip();
-                GameController.GetComponent<PositionAndInstantiate>().DestoryObjects();
+                SoundManager.PlayCorrectClip();
+                GameController.GetComponent<PositionAndInstantiate>().DestroyObjects();
                 GameObject.Find("GeneralSettings").GetComponent<GeneralSettings>().AddToAchiNumber(1);
 
             }

@@ -44,7 +44,7 @@ public class PositionAndInstantiate : MonoBehaviour
     /// <summary>
     /// Clears the solved board and builds the next level.
     /// </summary>
-    public void DestoryObjects()
+    public void DestroyObjects()
     {
         foreach (GameObject candy in GameObject.FindGameObjectsWithTag("MatchCandy"))
         {

@@ -34,7 +34,7 @@ public class SmashObjectClass : MonoBehaviour
         {
             if (isUp)
             {
-                SoundManager.PlayCrrectClip();
+                SoundManager.PlayCorrectClip();
                 objectClicked = true;
                 GameObject.Find("GeneralSettings").GetComponent<GeneralSettings>().AddToAchiNumber(1);
                 this.gameObject.GetComponent<Animation>().Play("Smash");

@@ -408,24 +408,24 @@ public class SmashTheCandyScript : MonoBehaviour
 
                     objectTwo = true;
 
-                    int randomIndexx = UnityEngine.Random.Range(0, ActiveObjectList.Length);
-                    while (ActiveObjectList[randomIndexx] == true) {
+                    int secondRandomIndex = UnityEngine.Random.Range(0, ActiveObjectList.Length);
+                    while (ActiveObjectList[secondRandomIndex] == true) {
 
-                        randomIndexx = UnityEngine.Random.Range(0, ActiveObjectList.Length);
+                        secondRandomIndex = UnityEngine.Random.Range(0, ActiveObjectList.Length);
 
                     }
 
-                    ActiveObjectList[randomIndexx] = true;
+                    ActiveObjectList[secondRandomIndex] = true;
 
-                    InstantiatedCandies.ElementAt(randomIndexx).GetComponent<SmashObjectClass>().SetStyle();
+                    InstantiatedCandies.ElementAt(secondRandomIndex).GetComponent<SmashObjectClass>().SetStyle();
 
-                    InstantiatedCandies.ElementAt(randomIndexx).SetActive(true);
+                    InstantiatedCandies.ElementAt(secondRandomIndex).SetActive(true);
 
-                    InstantiatedCandies.ElementAt(randomIndexx).GetComponent<SmashObjectClass>().index = randomIndexx;
+                    InstantiatedCandies.ElementAt(secondRandomIndex).GetComponent<SmashObjectClass>().index = secondRandomIndex;
 
-                    InstantiatedCandies.ElementAt(randomIndexx).GetComponent<SmashObjectClass>().objectNumber = 2;
+                    InstantiatedCandies.ElementAt(secondRandomIndex).GetComponent<SmashObjectClass>().objectNumber = 2;
 
-                    InstantiatedCandies.ElementAt(randomIndexx).GetComponent<Animation>().Play("UpAndDown2");
+                    InstantiatedCandies.ElementAt(secondRandomIndex).GetComponent<Animation>().Play("UpAndDown2");
 
                     currentLevel++;
 
@@ -522,24 +522,24 @@ public class SmashTheCandyScript : MonoBehaviour
 
                     objectThree = true;
 
-                    int randomIndexx = UnityEngine.Random.Range(0, ActiveObjectList.Length);
-                    while (ActiveObjectList[randomIndexx] == true) {
+                    int secondRandomIndex = UnityEngine.Random.Range(0, ActiveObjectList.Length);
+                    while (ActiveObjectList[secondRandomIndex] == true) {
 
-                        randomIndexx = UnityEngine.Random.Range(0, ActiveObjectList.Length);
+                        secondRandomIndex = UnityEngine.Random.Range(0, ActiveObjectList.Length);
 
                     }
 
-                    ActiveObjectList[randomIndexx] = true;
+                    ActiveObjectList[secondRandomIndex] = true;
 
-                    InstantiatedCandies.ElementAt(randomIndexx).GetComponent<SmashObjectClass>().SetStyle();
+                    InstantiatedCandies.ElementAt(secondRandomIndex).GetComponent<SmashObjectClass>().SetStyle();
 
-                    InstantiatedCandies.ElementAt(randomIndexx).SetActive(true);
+                    InstantiatedCandies.ElementAt(secondRandomIndex).SetActive(true);
 
-                    InstantiatedCandies.ElementAt(randomIndexx).GetComponent<SmashObjectClass>().index = randomIndexx;
+                    InstantiatedCandies.ElementAt(secondRandomIndex).GetComponent<SmashObjectClass>().index = secondRandomIndex;
 
-                    InstantiatedCandies.ElementAt(randomIndexx).GetComponent<SmashObjectClass>().objectNumber = 3;
+                    InstantiatedCandies.ElementAt(secondRandomIndex).GetComponent<SmashObjectClass>().objectNumber = 3;
 
-                    InstantiatedCandies.ElementAt(randomIndexx).GetComponent<Animation>().Play("UpAndDown3");
+                    InstantiatedCandies.ElementAt(secondRandomIndex).GetComponent<Animation>().Play("UpAndDown3");
 
                     currentLevel++;
 

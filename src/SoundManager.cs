@@ -113,7 +113,7 @@ public class SoundManager : MonoBehaviour {
 		}
     }
 	
-	public static void PlayCrrectClip()
+	public static void PlayCorrectClip()
 	{
 		if(GeneralSettings.SoundOn)
 		{
@@ -121,7 +121,7 @@ public class SoundManager : MonoBehaviour {
 		}
     }
 	
-	public static void PlayCrrectClip2()
+	public static void PlayCorrectClip2()
 	{
 		if(!correctClip.isPlaying && GeneralSettings.SoundOn)
 		{

@@ -343,10 +343,10 @@ public class TapTheCandyScript : MonoBehaviour {
 		GameStarted = true;
 		CanvasMenuScript.SetTimeColor(0);
 
-		GameObject[] billa = GameObject.FindGameObjectsWithTag ("BreakCandy");
-		for (int i = 0; i < billa.Count(); i++) 
+		GameObject[] candies = GameObject.FindGameObjectsWithTag ("BreakCandy");
+		for (int i = 0; i < candies.Count(); i++) 
 		{
-			Destroy (billa.ElementAt (i));
+			Destroy (candies.ElementAt (i));
 		}
 		// The level goes back to 1 before StartTime so the first board adds no bonus time.
 		currentLevel = 1;

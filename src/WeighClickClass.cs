@@ -25,7 +25,7 @@ public class WeighClickClass : MonoBehaviour {
             // must go lightest first.
             if (this.inOrder == WeighTheCandyScript.inOrderToClick)
             {
-                SoundManager.PlayCrrectClip();
+                SoundManager.PlayCorrectClip();
                 // Advanced at once, before the 0.5 s destroy delay, so a fast tap on the next
                 // chest is already judged against the new rank.
                 WeighTheCandyScript.inOrderToClick++;

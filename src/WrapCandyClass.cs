@@ -61,7 +61,7 @@ public class WrapCandyClass : MonoBehaviour {
 
         if (GameController.candyForSearchNumber == 0)
         {
-            SoundManager.PlayCrrectClip();
+            SoundManager.PlayCorrectClip();
             WrapTheCandyScript.currentLevel++;
             GameController.InstantiateLevel();
         }
