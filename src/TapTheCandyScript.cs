@@ -382,52 +382,51 @@ public class TapTheCandyScript : MonoBehaviour {
 			CanvasMenuScript.AnimateAddTime();
 		}
 
-		// immutLength counts single-tap jewels, rand counts two-tap jewels (Candies[1]) and rand2
-		// counts three-tap jewels (Candies[2]).
-		int immutLength = 0, rand = 0, rand2 = 0;
+		// One-tap jewels are Candies[0], two-tap jewels Candies[1] and three-tap jewels Candies[2].
+		int oneTapCandies = 0, twoTapCandies = 0, threeTapCandies = 0;
 
 		if (round == 1 ) 
 		{
 			switch (currentInLevel) {
 				case 1:
-					immutLength = 4;
-					rand = 0;
-					rand2 = 0;
+					oneTapCandies = 4;
+					twoTapCandies = 0;
+					threeTapCandies = 0;
 					break;
 				case 2:
-					immutLength = 6;
-					rand = 0;
-					rand2 = 0;
+					oneTapCandies = 6;
+					twoTapCandies = 0;
+					threeTapCandies = 0;
 					break;
 				case 3:
-					immutLength = 8;
-					rand = 0;
-					rand2 = 0;
+					oneTapCandies = 8;
+					twoTapCandies = 0;
+					threeTapCandies = 0;
 					break;
 				case 4:
-					immutLength = 8;
-					rand = 1;
-					rand2 = 0;
+					oneTapCandies = 8;
+					twoTapCandies = 1;
+					threeTapCandies = 0;
 					break;
 				case 5:
-					immutLength = 9;
-					rand = 1;
-					rand2 = 0;
+					oneTapCandies = 9;
+					twoTapCandies = 1;
+					threeTapCandies = 0;
 					break;
 				case 6:
-					immutLength = 10;
-					rand = 2;
-					rand2 = 0;
+					oneTapCandies = 10;
+					twoTapCandies = 2;
+					threeTapCandies = 0;
 					break;
 				case 7:
-					immutLength = 11;
-					rand = 3;
-					rand2 = 0;
+					oneTapCandies = 11;
+					twoTapCandies = 3;
+					threeTapCandies = 0;
 					break;
 				case 8:
-					immutLength = 12;
-					rand = 3;
-					rand2 = 0;
+					oneTapCandies = 12;
+					twoTapCandies = 3;
+					threeTapCandies = 0;
 					break;
 			}
 		} 
@@ -435,44 +434,44 @@ public class TapTheCandyScript : MonoBehaviour {
 		{
 			switch (currentInLevel) {
 			case 1:
-				immutLength = 3;
-				rand = 0;
-				rand2 = 1;
+				oneTapCandies = 3;
+				twoTapCandies = 0;
+				threeTapCandies = 1;
 				break;
 			case 2:
-				immutLength = 5;
-				rand = 0;
-				rand2 = 1;
+				oneTapCandies = 5;
+				twoTapCandies = 0;
+				threeTapCandies = 1;
 				break;
 			case 3:
-				immutLength = 6;
-				rand = 0;
-				rand2 = 2;
+				oneTapCandies = 6;
+				twoTapCandies = 0;
+				threeTapCandies = 2;
 				break;
 			case 4:
-				immutLength = 7;
-				rand = 0;
-				rand2 = 2;
+				oneTapCandies = 7;
+				twoTapCandies = 0;
+				threeTapCandies = 2;
 				break;
 			case 5:
-				immutLength = 7;
-				rand = 0;
-				rand2 = 3;
+				oneTapCandies = 7;
+				twoTapCandies = 0;
+				threeTapCandies = 3;
 				break;
 			case 6:
-				immutLength = 9;
-				rand = 0;
-				rand2 = 3;
+				oneTapCandies = 9;
+				twoTapCandies = 0;
+				threeTapCandies = 3;
 				break;
 			case 7:
-				immutLength = 10;
-				rand = 0;
-				rand2 = 4;
+				oneTapCandies = 10;
+				twoTapCandies = 0;
+				threeTapCandies = 4;
 				break;
 			case 8:
-				immutLength = 11;
-				rand = 0;
-				rand2 = 4;
+				oneTapCandies = 11;
+				twoTapCandies = 0;
+				threeTapCandies = 4;
 				break;
 			}
 		}
@@ -480,44 +479,44 @@ public class TapTheCandyScript : MonoBehaviour {
 		{
 			switch (currentInLevel) {
 			case 1:
-				immutLength = 3;
-				rand = 0;
-				rand2 = 1;
+				oneTapCandies = 3;
+				twoTapCandies = 0;
+				threeTapCandies = 1;
 				break;
 			case 2:
-				immutLength = 5;
-				rand = 1;
-				rand2 = 0;
+				oneTapCandies = 5;
+				twoTapCandies = 1;
+				threeTapCandies = 0;
 				break;
 			case 3:
-				immutLength = 6;
-				rand = 1;
-				rand2 = 1;
+				oneTapCandies = 6;
+				twoTapCandies = 1;
+				threeTapCandies = 1;
 				break;
 			case 4:
-				immutLength = 6;
-				rand = 2;
-				rand2 = 1;
+				oneTapCandies = 6;
+				twoTapCandies = 2;
+				threeTapCandies = 1;
 				break;
 			case 5:
-				immutLength = 6;
-				rand = 2;
-				rand2 = 2;
+				oneTapCandies = 6;
+				twoTapCandies = 2;
+				threeTapCandies = 2;
 				break;
 			case 6:
-				immutLength = 7;
-				rand = 3;
-				rand2 = 2;
+				oneTapCandies = 7;
+				twoTapCandies = 3;
+				threeTapCandies = 2;
 				break;
 			case 7:
-				immutLength = 8;
-				rand = 3;
-				rand2 = 3;
+				oneTapCandies = 8;
+				twoTapCandies = 3;
+				threeTapCandies = 3;
 				break;
 			case 8:
-				immutLength = 8;
-				rand = 4;
-				rand2 = 3;
+				oneTapCandies = 8;
+				twoTapCandies = 4;
+				threeTapCandies = 3;
 				break;
 			}
 		}
@@ -525,7 +524,7 @@ public class TapTheCandyScript : MonoBehaviour {
 		// Total jewels on the board. It must not exceed the slot count of the chosen map, or
 		// Random.Range(0, 0) and ElementAt will fail once newList runs empty. For example, round 1
 		// level 8 is 12+3+0 = 15 on L8's 15 slots.
-		totalCandies = immutLength + rand + rand2;
+		totalCandies = oneTapCandies + twoTapCandies + threeTapCandies;
 
 
 		// Board layout is chosen by position within the round (1–8), so rounds 2 and 3 reuse the
@@ -534,7 +533,7 @@ public class TapTheCandyScript : MonoBehaviour {
 		List<Vector2> newList = levelPositions.ToList ();
 		// Each placed jewel removes its slot from newList, so no two jewels share a position.
 		// Single-tap jewels go first, then two-tap, then three-tap.
-		for (int i = 0; i < immutLength; i++) {
+		for (int i = 0; i < oneTapCandies; i++) {
 			int randForInstantiate = Random.Range(0, newList.Count);
 			GameObject obj = Instantiate (Candies [0], new Vector3(newList.ElementAt(randForInstantiate).x, newList.ElementAt(randForInstantiate).y, 0), Quaternion.identity);
 			obj.transform.parent = CandyHolder.transform;
@@ -542,7 +541,7 @@ public class TapTheCandyScript : MonoBehaviour {
 			newList.RemoveAt(randForInstantiate);
 		}
 
-		for (int i = 0; i < rand; i++) {
+		for (int i = 0; i < twoTapCandies; i++) {
 			int randForInstantiate = Random.Range(0, newList.Count);
 			GameObject obj = Instantiate (Candies [1], new Vector3(newList.ElementAt(randForInstantiate).x, newList.ElementAt(randForInstantiate).y, 0), Quaternion.identity);
 			obj.transform.parent = CandyHolder.transform;
@@ -550,7 +549,7 @@ public class TapTheCandyScript : MonoBehaviour {
 			newList.RemoveAt(randForInstantiate);
 		}
 
-		for (int i = 0; i < rand2; i++) {
+		for (int i = 0; i < threeTapCandies; i++) {
 			int randForInstantiate = Random.Range(0, newList.Count);
 			GameObject obj = Instantiate (Candies [2], new Vector3(newList.ElementAt(randForInstantiate).x, newList.ElementAt(randForInstantiate).y, 0), Quaternion.identity);
 			obj.transform.parent = CandyHolder.transform;

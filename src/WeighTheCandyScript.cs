@@ -207,12 +207,12 @@ public class WeighTheCandyScript : MonoBehaviour {
     {
         
         // Clears the chests left from the previous level before the new set is spawned.
-        GameObject[] _bouncyClass = GameObject.FindGameObjectsWithTag("WeighCandy");
-        if(_bouncyClass.Count() > 0)
+        GameObject[] sacks = GameObject.FindGameObjectsWithTag("WeighCandy");
+        if(sacks.Count() > 0)
         {
-            for (int i = 0; i < _bouncyClass.Count(); i++)
+            for (int i = 0; i < sacks.Count(); i++)
             {
-                Destroy(_bouncyClass.ElementAt(i));
+                Destroy(sacks.ElementAt(i));
             }
         }
 
@@ -227,18 +227,18 @@ public class WeighTheCandyScript : MonoBehaviour {
 
         weightsList.Clear();
 
-        int colorNum = 0;
+        int weight = 0;
 
         for(int i = 0; i < totalSacks; i++)
         {
             // Weights are multiples of 100 from 100 to 2000; redraws keep them unique. This leaves
             // 20 values, so totalSacks above 20 would make the loop endless.
-            colorNum = Random.Range(1, 21) * 100;
-            while(weightsList.Contains(colorNum))
+            weight = Random.Range(1, 21) * 100;
+            while(weightsList.Contains(weight))
             {
-                colorNum = Random.Range(1, 21) * 100;
+                weight = Random.Range(1, 21) * 100;
             }
-            weightsList.Add(colorNum);
+            weightsList.Add(weight);
         }
 
         // Sorted ascending, so the index of a weight equals its click rank.

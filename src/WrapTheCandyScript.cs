@@ -367,7 +367,7 @@ public static int totalCandies;
 		/*set candies for task*/
 		List<int> tempSpriteIndexes = new List<int> ();
 		tempSpriteIndexes.Clear ();
-		int angleToRotateJewelShine = 0;
+		int shineMask = 0;
 		// Sprites come in pairs of one shape in two colours; both sprites of the chosen pair count
 		// as targets, matching the tutorial's "no matter the color".
 		switch (spriteIndexForSearch) {
@@ -376,28 +376,28 @@ public static int totalCandies;
 			tempSpriteIndexes.Add(1);
 			CandyForTask.sprite = WrapStyles[0];
 			isDiamondForAchi = false;
-			angleToRotateJewelShine = 2;
+			shineMask = 2;
 			break;
 		case 2: case 3:
 			tempSpriteIndexes.Add(2);
 			tempSpriteIndexes.Add(3);
 			CandyForTask.sprite = WrapStyles[1];
 			isDiamondForAchi = true;
-			angleToRotateJewelShine = 4;
+			shineMask = 4;
 			break;
 		case 4: case 5:
 			tempSpriteIndexes.Add(4);
 			tempSpriteIndexes.Add(5);
 			CandyForTask.sprite = WrapStyles[2];
 			isDiamondForAchi = false;
-			angleToRotateJewelShine = 5;
+			shineMask = 5;
 			break;
 		case 6: case 7:
 			tempSpriteIndexes.Add(6);
 			tempSpriteIndexes.Add(7);
 			CandyForTask.sprite = WrapStyles[3];
 			isDiamondForAchi = false;
-			angleToRotateJewelShine = 7;
+			shineMask = 7;
 			break;
 		}
 		
@@ -411,7 +411,7 @@ public static int totalCandies;
 			InstantiatedObjectList[k].GetComponent<WrapCandyClass>().isForSearch = true;
 			InstantiatedObjectList[k].GetComponent<SpriteRenderer>().sprite = CandyStyles[tempSpriteIndexes.ElementAt(Random.Range(0, tempSpriteIndexes.Count))];
 			InstantiatedObjectList[k].name = "Searchable, " + i + ", " + k;
-			InstantiatedObjectList[k].transform.Find("JewelShine").GetComponent<JewelShineScript>().SetShine(angleToRotateJewelShine);
+			InstantiatedObjectList[k].transform.Find("JewelShine").GetComponent<JewelShineScript>().SetShine(shineMask);
 			tempList.RemoveAt (numberOfPosition);
 
 			k++;
@@ -431,24 +431,24 @@ public static int totalCandies;
 			}
 			// The shine angle follows the sprite's pair, using the same table as the target setup
 			// above.
-			angleToRotateJewelShine = 0;
+			shineMask = 0;
 			switch (spriteNumber) {
 			case 0: case 1:
-				angleToRotateJewelShine = 2;
+				shineMask = 2;
 				break;
 			case 2: case 3:
-				angleToRotateJewelShine = 4;
+				shineMask = 4;
 				break;
 			case 4: case 5:
-				angleToRotateJewelShine = 5;
+				shineMask = 5;
 				break;
 			case 6: case 7:
-				angleToRotateJewelShine = 7;
+				shineMask = 7;
 				break;
 			}
 			InstantiatedObjectList[k].GetComponent<SpriteRenderer>().sprite = CandyStyles[spriteNumber];
 			InstantiatedObjectList[k].name = "Other, " + j + ", " + k;
-			InstantiatedObjectList[k].transform.Find("JewelShine").GetComponent<JewelShineScript>().SetShine(angleToRotateJewelShine);
+			InstantiatedObjectList[k].transform.Find("JewelShine").GetComponent<JewelShineScript>().SetShine(shineMask);
 			tempList.RemoveAt (numberOfPosition);
 			
 			k++;
