@@ -58,7 +58,7 @@ public class BounceTheCandyScript : MonoBehaviour
     int star3Required=Mathf.FloorToInt(6549.999f);
     int star4Required=Mathf.FloorToInt(7700);
     int star5Required=Mathf.FloorToInt(8850);
-    int star6Required=Mathf.FloorToInt(10000);
+    int star6Required=Mathf.FloorToInt(GlobalConstants.POINTS_FOR_SIX_STARS);
 
 	private CanvasMenuScript CanvasMenuScript;
 	private Coroutine countdown;
@@ -230,7 +230,7 @@ public class BounceTheCandyScript : MonoBehaviour
     /// </summary>
     public void UseToken()
     {
-        if (GeneralSettings.TotalCoins >= 1500)
+        if (GeneralSettings.TotalCoins >= GlobalConstants.NEEDED_COINS_FOR_BONUS_TIME)
         {
             timerFloat += 5;
 			CanvasMenuScript.BonusTimeUsed++;
@@ -362,7 +362,7 @@ public class BounceTheCandyScript : MonoBehaviour
     /// </summary>
     public void AddScore()
     {
-        currentScore += 185;
+        currentScore += GlobalConstants.BOUNCE_CANDY_POINTS;
 		CanvasMenuScript.SetScoreText(currentScore);
         if (currentScore >= star6Required)
             totalStarsWon = 6;

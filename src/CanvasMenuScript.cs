@@ -93,14 +93,14 @@ public class CanvasMenuScript : MonoBehaviour {
 		// 1500 coins is the price of the bonus time. With enough coins the counters move up to y =
 		// 30 and the Yes button shows. Otherwise they drop to y = -18 to make room for the
 		// not-enough-coins notice and the promotion button.
-		if (GeneralSettings.TotalCoins >= 1500) {
+		if (GeneralSettings.TotalCoins >= GlobalConstants.NEEDED_COINS_FOR_BONUS_TIME) {
 			CoinsLeftImage.rectTransform.anchoredPosition = new Vector2 (CoinsLeftImage.rectTransform.anchoredPosition.x, 30);
 			KeysEarnedImage.rectTransform.anchoredPosition = new Vector2 (KeysEarnedImage.rectTransform.anchoredPosition.x, 30);
 			NotEnoughCoinsImage.SetActive (false);
 			YesButton.gameObject.SetActive (true);
 			PromotionButton.SetActive (false);
 			YesButton.GetComponent<Animation> ().Play ();
-		} else if (GeneralSettings.TotalCoins < 1500) {
+		} else if (GeneralSettings.TotalCoins < GlobalConstants.NEEDED_COINS_FOR_BONUS_TIME) {
 			CoinsLeftImage.rectTransform.anchoredPosition = new Vector2 (CoinsLeftImage.rectTransform.anchoredPosition.x, -18);
 			KeysEarnedImage.rectTransform.anchoredPosition = new Vector2 (KeysEarnedImage.rectTransform.anchoredPosition.x, -18);
 			NotEnoughCoinsImage.SetActive (true);
@@ -375,7 +375,7 @@ public class CanvasMenuScript : MonoBehaviour {
 	/// </summary>
 	public void InAppBought(){	//After inApp purchased and gived
 		SetTotalCoinsLeft ();
-		if ((GeneralSettings.TotalCoins) >= 1500) {
+		if ((GeneralSettings.TotalCoins) >= GlobalConstants.NEEDED_COINS_FOR_BONUS_TIME) {
 			PromotionButton.SetActive (false);
 			YesButton.SetActive (true);
 		}

@@ -54,7 +54,7 @@ public class CollecTheCandyScript : MonoBehaviour
     private int star3Required = Mathf.FloorToInt(5500);
     private int star4Required = Mathf.FloorToInt(7000);
     private int star5Required = Mathf.FloorToInt(8500);
-    private int star6Required = Mathf.FloorToInt(10000);
+    private int star6Required = Mathf.FloorToInt(GlobalConstants.POINTS_FOR_SIX_STARS);
 
     private CanvasMenuScript CanvasMenuScript;
     private Coroutine countdown;
@@ -203,7 +203,7 @@ public class CollecTheCandyScript : MonoBehaviour
     {
         // Requires 1500 coins; the deduction happens after the countdown starts, and nothing
         // happens below the threshold.
-        if (GeneralSettings.TotalCoins >= 1500)
+        if (GeneralSettings.TotalCoins >= GlobalConstants.NEEDED_COINS_FOR_BONUS_TIME)
         {
             timerFloat += 5.0f;
             CanvasMenuScript.BonusTimeUsed++;
@@ -313,7 +313,7 @@ public class CollecTheCandyScript : MonoBehaviour
     /// </summary>
     public void AddScore()
     {
-        currentScore += 105;
+        currentScore += GlobalConstants.COLLECT_CANDY_POINTS;
         CanvasMenuScript.SetScoreText(currentScore);
         if (currentScore >= star6Required)
         {

@@ -19,7 +19,7 @@ public class ColorTheCandyScript : MonoBehaviour {
     int star3Required = Mathf.FloorToInt(4900);
     int star4Required = Mathf.FloorToInt(6600);
     int star5Required = Mathf.FloorToInt(8300);
-    int star6Required = Mathf.FloorToInt(10000);
+    int star6Required = Mathf.FloorToInt(GlobalConstants.POINTS_FOR_SIX_STARS);
 
     /// <summary>
     /// lastJewel starts at 0, which Random.Range(1, 8) never returns, so the first pick in
@@ -593,7 +593,7 @@ public class ColorTheCandyScript : MonoBehaviour {
     {
         // Each gem counted is worth 65 points. For example, clearing with 3 counted gems adds 195.
         // The star count is refreshed live here, and CalculateStars settles it at time-up.
-        currentScore = currentScore + addPoint * 65;
+        currentScore = currentScore + addPoint * GlobalConstants.COLOR_CANDY_POINTS;
         CanvasMenuScript.SetScoreText(currentScore);
         if (currentScore >= star6Required)
         {
@@ -657,7 +657,7 @@ public class ColorTheCandyScript : MonoBehaviour {
     {
         // A bonus costs 1500 coins and adds 5 s to the clock and to achiTime. Below that balance
         // nothing happens.
-        if(GeneralSettings.TotalCoins >= 1500)
+        if(GeneralSettings.TotalCoins >= GlobalConstants.NEEDED_COINS_FOR_BONUS_TIME)
         {
             timerFloat = timerFloat + 5;
             CanvasMenuScript.BonusTimeUsed++;

@@ -48,7 +48,7 @@ public class CountTheCandieScript : MonoBehaviour {
     int star3Required = Mathf.FloorToInt(7300.0f);
     int star4Required = Mathf.FloorToInt(8200.0f);
     int star5Required = Mathf.FloorToInt(9100.0f);
-    int star6Required = Mathf.FloorToInt(10000.0f);
+    int star6Required = Mathf.FloorToInt(GlobalConstants.POINTS_FOR_SIX_STARS);
 
     private List<GameObject> PoolList;
 	private List<int> IndexList;
@@ -233,7 +233,7 @@ public class CountTheCandieScript : MonoBehaviour {
     {
         // Bonus time needs at least 1500 coins; the coin deduction is done by GeneralSettings
         // after the countdown starts.
-        if (GeneralSettings.TotalCoins >= 1500)
+        if (GeneralSettings.TotalCoins >= GlobalConstants.NEEDED_COINS_FOR_BONUS_TIME)
         {
             timerFloat += 5.0f;
             CanvasMenuScript.BonusTimeUsed++;
@@ -375,7 +375,7 @@ public class CountTheCandieScript : MonoBehaviour {
 
     public void AddScore()
     {
-        currentScore += 325;
+        currentScore += GlobalConstants.COUNT_CANDY_POINTS;
         CanvasMenuScript.SetScoreText(currentScore);
 
         if (currentScore >= star6Required)

@@ -57,7 +57,7 @@ public class ExplodeTheCandyScript : MonoBehaviour {
     int star3Required = Mathf.FloorToInt(6250.0f);
     int star4Required = Mathf.FloorToInt(7500.0f);
     int star5Required = Mathf.FloorToInt(8750.0f);
-    int star6Required = Mathf.FloorToInt(10000.0f);
+    int star6Required = Mathf.FloorToInt(GlobalConstants.POINTS_FOR_SIX_STARS);
 
     public static int IndexForTaskcandy;
 
@@ -227,7 +227,7 @@ public class ExplodeTheCandyScript : MonoBehaviour {
 
     public void UseToken()
     {
-        if (GeneralSettings.TotalCoins >= 1500)
+        if (GeneralSettings.TotalCoins >= GlobalConstants.NEEDED_COINS_FOR_BONUS_TIME)
         {
             timerFloat += 5.0f;
             CanvasMenuScript.BonusTimeUsed++;
@@ -471,7 +471,7 @@ public class ExplodeTheCandyScript : MonoBehaviour {
     public void AddScore()
     {
         // Score grows only here, 60 per correct jewel.
-        currentScore += 60;
+        currentScore += GlobalConstants.EXPLODE_CANDY_POINTS;
         CanvasMenuScript.SetScoreText(currentScore);
 
         if (currentScore >= star6Required)

@@ -29,7 +29,10 @@ public class GeneralSettings : MonoBehaviour {
 	//ACHIEVEMENTS
 	public static bool[] AchiUnlocked = new bool[10];
 	public static int[] AchiSum = new int[10];
-	public static int[] AchiNeededNumbers = {60, 100, 300, 300, 100, 10, 300, 1000, 2000, 300};
+	public static int[] AchiNeededNumbers = {GlobalConstants.ACHI_COLOR_NEEDED, GlobalConstants.ACHI_BREAK_NEEDED,
+		GlobalConstants.ACHI_COLLECT_NEEDED, GlobalConstants.ACHI_FIND_NEEDED, GlobalConstants.ACHI_MATCH_NEEDED,
+		GlobalConstants.ACHI_BLAST_NEEDED, GlobalConstants.ACHI_THROW_NEEDED, GlobalConstants.ACHI_WEIGH_NEEDED,
+		GlobalConstants.ACHI_SMASH_NEEDED, GlobalConstants.ACHI_COUNT_NEEDED};
 	
 	//ASPECT RATIO MODE
 	public static int AspectMode;
@@ -203,7 +206,7 @@ public class GeneralSettings : MonoBehaviour {
 	
 	public void SubCoinsForBonusTime()
 	{
-		TotalCoins -= 1500; 
+		TotalCoins -= GlobalConstants.NEEDED_COINS_FOR_BONUS_TIME;
 		PlayerPrefs.SetInt("TotalCoins", TotalCoins);
 		PlayerPrefs.Save();
 	}

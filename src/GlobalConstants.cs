@@ -13,16 +13,12 @@ public static class GlobalConstants {
 	public const int large_inapp_coins = 35000;
 
 	/// <summary>
-	/// Same value as the six-star threshold in WrapTheCandyScript.
+	/// Points for six stars in every game.
 	/// </summary>
 	public const int POINTS_FOR_SIX_STARS = 10000;
 	public const int COLOR_CANDY_POINTS = 65;
 	public const int BREAK_CANDY_POINTS = 85;
 	public const int COLLECT_CANDY_POINTS = 105;
-	/// <summary>
-	/// Find-the-jewel awards 80 per jewel, the value AddScore adds directly instead of reading this
-	/// constant.
-	/// </summary>
 	public const int WRAP_CANDY_POINTS = 80;
 	public const int MATCH_CANDY_POINTS = 165;
 	public const int EXPLODE_CANDY_POINTS = 60;
@@ -32,8 +28,7 @@ public static class GlobalConstants {
 	public const int COUNT_CANDY_POINTS = 325;
 
 	/// <summary>
-	/// Bonus time costs 1500 coins and adds five seconds; UseToken checks the same number as a
-	/// literal.
+	/// Bonus time costs 1500 coins and adds five seconds.
 	/// </summary>
 	public const int NEEDED_COINS_FOR_BONUS_TIME = 1500;
 

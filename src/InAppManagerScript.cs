@@ -36,7 +36,7 @@ public class InAppManagerScript : MonoBehaviour {
 		{
 		case "small":
 	
-			GameObject.Find("GeneralSettings").GetComponent<GeneralSettings>().AddCoins(4500);
+			GameObject.Find("GeneralSettings").GetComponent<GeneralSettings>().AddCoins(GlobalConstants.small_inapp_coins);
 			
 			adsOn = false;
 			PlayerPrefs2.SetBool("ADS", adsOn);
@@ -50,7 +50,7 @@ public class InAppManagerScript : MonoBehaviour {
 			break;
 		case "medium":
 			
-			GameObject.Find("GeneralSettings").GetComponent<GeneralSettings>().AddCoins(15000);
+			GameObject.Find("GeneralSettings").GetComponent<GeneralSettings>().AddCoins(GlobalConstants.medium_inapp_coins);
 			
 			adsOn = false;
 			PlayerPrefs2.SetBool("ADS", adsOn);
@@ -64,7 +64,7 @@ public class InAppManagerScript : MonoBehaviour {
 			break;
 		case "large":
 			
-			GameObject.Find("GeneralSettings").GetComponent<GeneralSettings>().AddCoins(35000);
+			GameObject.Find("GeneralSettings").GetComponent<GeneralSettings>().AddCoins(GlobalConstants.large_inapp_coins);
 			
 			adsOn = false;
 			PlayerPrefs2.SetBool("ADS", adsOn);

@@ -20,7 +20,7 @@ public class MatchTheCandyScript : MonoBehaviour
     int star3Required = Mathf.FloorToInt(6100);
     int star4Required = Mathf.FloorToInt(7400);
     int star5Required = Mathf.FloorToInt(8700);
-    int star6Required = Mathf.FloorToInt(10000);
+    int star6Required = Mathf.FloorToInt(GlobalConstants.POINTS_FOR_SIX_STARS);
     int firstTimeOnLevel = 1;
     string PPname = "MatchTheCandyFirst";
     
@@ -172,7 +172,7 @@ public class MatchTheCandyScript : MonoBehaviour
     {
         // The 1500-coin check happens here, yet the amount taken is decided by
         // SubCoinsForBonusTime.
-        if (GeneralSettings.TotalCoins >= 1500)
+        if (GeneralSettings.TotalCoins >= GlobalConstants.NEEDED_COINS_FOR_BONUS_TIME)
         {
             // Five seconds are added to whatever remains, which is zero or just below it once the
             // time-up panel is showing.
@@ -260,7 +260,7 @@ public class MatchTheCandyScript : MonoBehaviour
     {
         // Each match is worth a fixed 165 points; the star count below is recomputed on every
         // match so the on-screen keys update live.
-        currentScore += 165;
+        currentScore += GlobalConstants.MATCH_CANDY_POINTS;
         CanvasMenuScript.SetScoreText(currentScore);
 
         if (currentScore >= star6Required)

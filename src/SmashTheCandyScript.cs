@@ -58,7 +58,7 @@ public class SmashTheCandyScript : MonoBehaviour
     int star3Required = Mathf.FloorToInt(7000);
     int star4Required = Mathf.FloorToInt(8000);
     int star5Required = Mathf.FloorToInt(9000);
-    int star6Required = Mathf.FloorToInt(10000);
+    int star6Required = Mathf.FloorToInt(GlobalConstants.POINTS_FOR_SIX_STARS);
 
     //canvas things
     private CanvasMenuScript CanvasMenuScript;
@@ -270,7 +270,7 @@ public class SmashTheCandyScript : MonoBehaviour
     /// </summary>
     public void UseToken() {
 
-        if(GeneralSettings.TotalCoins >= 1500) {
+        if(GeneralSettings.TotalCoins >= GlobalConstants.NEEDED_COINS_FOR_BONUS_TIME) {
 
             timerFloat += 5;
 
@@ -663,7 +663,7 @@ public class SmashTheCandyScript : MonoBehaviour
     /// reaching the first star at 5000.
     /// </summary>
     public void AddScore() {
-        currentScore += 70;
+        currentScore += GlobalConstants.SMASH_CANDY_POINTS;
         CanvasMenuScript.SetScoreText(currentScore);
 
         // Thresholds are checked from the highest down so the best matching star count wins.

@@ -323,7 +323,7 @@ public class TapTheCandyScript : MonoBehaviour {
 	public void UseToken()
 	{
 		// Buying bonus time needs at least 1500 coins. When the player has fewer, nothing happens.
-		if (GeneralSettings.TotalCoins >= 1500) 
+		if (GeneralSettings.TotalCoins >= GlobalConstants.NEEDED_COINS_FOR_BONUS_TIME) 
 		{
 			// Adding 5 seconds lifts the clock above zero again, so the countdown restarts the
 			// running timer.
@@ -581,7 +581,7 @@ public class TapTheCandyScript : MonoBehaviour {
 	public void AddScore()
 	{
 		// Each call adds a fixed 85 points. For example, 24 calls reach 2040 and the first star.
-		currentScore += 85;
+		currentScore += GlobalConstants.BREAK_CANDY_POINTS;
 		CanvasMenuScript.SetScoreText (currentScore);
 
 		if (currentScore >= star6Required) 

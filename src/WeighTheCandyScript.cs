@@ -44,7 +44,7 @@ public class WeighTheCandyScript : MonoBehaviour {
     /// </summary>
     private int star4Required = Mathf.FloorToInt(7800 - 0.005f);
     private int star5Required = Mathf.FloorToInt(8900);
-    private int star6Required = Mathf.FloorToInt(10000);
+    private int star6Required = Mathf.FloorToInt(GlobalConstants.POINTS_FOR_SIX_STARS);
 
     //Task Panel
     private CanvasMenuScript CanvasMenuScript;
@@ -170,7 +170,7 @@ public class WeighTheCandyScript : MonoBehaviour {
     }
 
     public void UseToken() {
-        if (GeneralSettings.TotalCoins >= 1500)
+        if (GeneralSettings.TotalCoins >= GlobalConstants.NEEDED_COINS_FOR_BONUS_TIME)
         {
             timerFloat += 5;
             CanvasMenuScript.BonusTimeUsed += 1;
@@ -321,7 +321,7 @@ public class WeighTheCandyScript : MonoBehaviour {
     public void AddScore()
     {
         // Each correct tap adds 130, so one star at 4500 needs 35 taps.
-        currentScore += 130;
+        currentScore += GlobalConstants.WEIGH_CANDY_POINTS;
         CanvasMenuScript.SetScoreText(currentScore);
 
         if (currentScore >= star6Required)

@@ -21,7 +21,7 @@ public class WrapTheCandyScript : MonoBehaviour {
 	int star3Required = Mathf.FloorToInt(5800);
 	int star4Required = Mathf.FloorToInt(7200);
 	int star5Required = Mathf.FloorToInt(8600);
-	int star6Required = Mathf.FloorToInt(10000);
+	int star6Required = Mathf.FloorToInt(GlobalConstants.POINTS_FOR_SIX_STARS);
 	
 	public Image CandyForTask;
 	public Sprite[] CandyStyles;
@@ -204,10 +204,10 @@ public static int totalCandies;
 	}
 
 	/// <summary>
-	/// 1500 matches NEEDED_COINS_FOR_BONUS_TIME; without enough coins nothing happens.
+	/// Without enough coins nothing happens.
 	/// </summary>
 	public void UseToken () {
-		if (GeneralSettings.TotalCoins >= 1500) {
+		if (GeneralSettings.TotalCoins >= GlobalConstants.NEEDED_COINS_FOR_BONUS_TIME) {
 			timerFloat += 5;
 			CanvasMenuScript.BonusTimeUsed++;
 			CanvasMenuScript.ShowGameplayPanel();
@@ -476,7 +476,7 @@ public static int totalCandies;
 	}
 
 	public void AddScore () {
-		currentScore += 80;
+		currentScore += GlobalConstants.WRAP_CANDY_POINTS;
 		CanvasMenuScript.SetScoreText (currentScore);
 
 		// Same thresholds as CalculateStars, so the star display on screen matches the final
