@@ -33,8 +33,8 @@ public class DailyRewardScript : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		// The stored count grows by one per launch and is held at 6.
-		if (PlayerPrefs.HasKey ("DaysForReward")) {
-			sixDayCount = PlayerPrefs.GetInt ("DaysForReward"); //Check is there days count for bonus reward
+		if (PlayerPrefs.HasKey (GlobalConstants.PP_Key_DaysForReward)) {
+			sixDayCount = PlayerPrefs.GetInt (GlobalConstants.PP_Key_DaysForReward); //Check is there days count for bonus reward
 			if ( sixDayCount < 6) {
 				sixDayCount ++;
 			}
@@ -50,7 +50,7 @@ public class DailyRewardScript : MonoBehaviour {
 		enterMonth = timeEnterGame.Month.ToString();
 		enterYear = timeEnterGame.Year.ToString();
 		Debug.Log("Today is: "+enterDay + ". " + enterMonth + ". "+enterYear);
-		LevelReward = PlayerPrefs.GetInt ("LevelReward", 0);
+		LevelReward = PlayerPrefs.GetInt (GlobalConstants.PP_Key_LevelReward, 0);
 		Debug.Log("Day is "+LevelReward);
 
 		// The reward check runs 0.3 s after Start.
@@ -60,8 +60,8 @@ public class DailyRewardScript : MonoBehaviour {
 	public void CheckForReward(){
 		// TimeQuit is written only when a reward is collected, so without it the player is treated
 		// as new and starts at day 1.
-		if (PlayerPrefs.HasKey("TimeQuit")){
-			lastPlayDate = PlayerPrefs.GetString ("TimeQuit");
+		if (PlayerPrefs.HasKey(GlobalConstants.PP_Key_TimeQuit)){
+			lastPlayDate = PlayerPrefs.GetString (GlobalConstants.PP_Key_TimeQuit);
 			// Read with the invariant culture it was saved in, so a change of the phone's language
 			// or region between launches reads the same date.
 			quitTime = DateTime.Parse(lastPlayDate, CultureInfo.InvariantCulture);
@@ -228,7 +228,7 @@ public class DailyRewardScript : MonoBehaviour {
 			LevelReward = 1;
 			ShowReward (); //First time playing
 			//First time, show panel
-			PlayerPrefs.SetInt ("LevelReward", LevelReward);
+			PlayerPrefs.SetInt (GlobalConstants.PP_Key_LevelReward, LevelReward);
 			PlayerPrefs.Save ();
 		}
 	}
@@ -274,8 +274,8 @@ public class DailyRewardScript : MonoBehaviour {
 	public void SetRewardCollected(){
 		GameObject.Find("GeneralSettings").GetComponent<GeneralSettings>().AddCoins(DailyRewardAmount[LevelReward-1]);
 		timeQuitString = System.DateTime.Now.ToString(CultureInfo.InvariantCulture);
-		PlayerPrefs.SetString("TimeQuit",timeQuitString);
-		PlayerPrefs.SetInt("LevelReward", LevelReward);
+		PlayerPrefs.SetString(GlobalConstants.PP_Key_TimeQuit,timeQuitString);
+		PlayerPrefs.SetInt(GlobalConstants.PP_Key_LevelReward, LevelReward);
 		PlayerPrefs.Save ();
 	}
 }

@@ -136,7 +136,7 @@ public class GameLeftRightMove : MonoBehaviour
 	            {
 	                GeneralSettings.UnlockedGames[i] = true;
 	            }
-	            PlayerPrefs2.SetBoolArray("UnlockedGames", GeneralSettings.UnlockedGames);
+	            PlayerPrefs2.SetBoolArray(GlobalConstants.PP_Key_UnlockedGames, GeneralSettings.UnlockedGames);
 
                 Application.LoadLevel("GameSelection");
 
@@ -145,12 +145,12 @@ public class GameLeftRightMove : MonoBehaviour
 	            {
 	                GeneralSettings.KeysOnGames[i] = 6;
 	            }
-                PlayerPrefs2.SetIntArray("KeysOnGames", GeneralSettings.KeysOnGames);
+                PlayerPrefs2.SetIntArray(GlobalConstants.PP_Key_KeysOnGames, GeneralSettings.KeysOnGames);
 
 	            GeneralSettings.TotalKeysGlobal = 60;
 
 	            GeneralSettings.TotalCoins = 20000;
-	            PlayerPrefs.SetInt("TotalCoins", GeneralSettings.TotalCoins);
+	            PlayerPrefs.SetInt(GlobalConstants.PP_Key_TotalCoins, GeneralSettings.TotalCoins);
 	            PlayerPrefs.Save();
 	        }
 

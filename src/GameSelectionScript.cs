@@ -483,7 +483,7 @@ public class GameSelectionScript : MonoBehaviour
             PlayButtons[door].SetActive(true);
 
             GeneralSettings.UnlockedGames[door] = true;
-            PlayerPrefs2.SetBoolArray("UnlockedGames",GeneralSettings.UnlockedGames);
+            PlayerPrefs2.SetBoolArray(GlobalConstants.PP_Key_UnlockedGames,GeneralSettings.UnlockedGames);
         }
         else
         {

@@ -48,7 +48,7 @@ public class GeneralSettings : MonoBehaviour {
 		CalculateAspectRatio();
 		
 		// First time in app?
-        if (PlayerPrefs.HasKey("FirstTimeInAppRate")) 
+        if (PlayerPrefs.HasKey(GlobalConstants.PP_Key_FirstTime)) 
 		{
 			
 			isFirstTimeInApp = false;
@@ -57,7 +57,7 @@ public class GeneralSettings : MonoBehaviour {
 		{
 			
 			isFirstTimeInApp = true;
-			PlayerPrefs.SetInt("FirstTimeInAppRate", 1);
+			PlayerPrefs.SetInt(GlobalConstants.PP_Key_FirstTime, 1);
 		}
 		
 		
@@ -65,23 +65,23 @@ public class GeneralSettings : MonoBehaviour {
 		GetAchievements();
 		
 		//BOOLS
-		MusicOn = PlayerPrefs2.GetBool("MusicOn", true);
-		SoundOn = PlayerPrefs2.GetBool("SoundOn", true);
-		VibrationOn = PlayerPrefs2.GetBool("VibrationOn", true);
+		MusicOn = PlayerPrefs2.GetBool(GlobalConstants.PP_Key_MusicOn, true);
+		SoundOn = PlayerPrefs2.GetBool(GlobalConstants.PP_Key_SoundOn, true);
+		VibrationOn = PlayerPrefs2.GetBool(GlobalConstants.PP_Key_VibrationOn, true);
 		
 		//KEYS
 		KeysOnGames = new int[10];
-		KeysOnGames = PlayerPrefs2.GetIntArray("KeysOnGames", 0, 10);
+		KeysOnGames = PlayerPrefs2.GetIntArray(GlobalConstants.PP_Key_KeysOnGames, 0, 10);
 		UnlockedGames = new bool[9];
-		UnlockedGames = PlayerPrefs2.GetBoolArray("UnlockedGames", false, 10);
+		UnlockedGames = PlayerPrefs2.GetBoolArray(GlobalConstants.PP_Key_UnlockedGames, false, 10);
 		
 		//COINS
-		TotalCoins = PlayerPrefs.GetInt("TotalCoins", 1000);
+		TotalCoins = PlayerPrefs.GetInt(GlobalConstants.PP_Key_TotalCoins, 1000);
 		
 		//POINTS
 		TotalPoints = 0;
 		PointsForGames = new int[10];
-		PointsForGames = PlayerPrefs2.GetIntArray("PointsForGames", 0, 10);
+		PointsForGames = PlayerPrefs2.GetIntArray(GlobalConstants.PP_Key_PointsForGames, 0, 10);
 		TotalPoints = GetTotalPoints();
 		
 		
@@ -94,8 +94,8 @@ public class GeneralSettings : MonoBehaviour {
 	public void GetAchievements()
 	{
 	
-		AchiUnlocked = PlayerPrefs2.GetBoolArray("AchievementsUnlocked", false, 10);
-		AchiSum = PlayerPrefs2.GetIntArray("AchievementsSum", 0, 10);
+		AchiUnlocked = PlayerPrefs2.GetBoolArray(GlobalConstants.ACHI_UNLOCKED_KEY, false, 10);
+		AchiSum = PlayerPrefs2.GetIntArray(GlobalConstants.ACHI_SUM_KEY, 0, 10);
 	}
 	
 	public void AddToAchiNumber(int add)
@@ -141,8 +141,8 @@ public class GeneralSettings : MonoBehaviour {
 	
 	public void SaveAchi()
 	{
-		PlayerPrefs2.SetIntArray("AchievementsSum", AchiSum);
-		PlayerPrefs2.SetBoolArray("AchievementsUnlocked", AchiUnlocked);
+		PlayerPrefs2.SetIntArray(GlobalConstants.ACHI_SUM_KEY, AchiSum);
+		PlayerPrefs2.SetBoolArray(GlobalConstants.ACHI_UNLOCKED_KEY, AchiUnlocked);
 		PlayerPrefs.Save();
 	}
 	
@@ -157,7 +157,7 @@ public class GeneralSettings : MonoBehaviour {
 		if(KeysOnGames[GameLeftRightMove.IndexInCenter] < keys)
 		{
 			KeysOnGames[GameLeftRightMove.IndexInCenter] = keys;
-			PlayerPrefs2.SetIntArray ("KeysOnGames", KeysOnGames);
+			PlayerPrefs2.SetIntArray (GlobalConstants.PP_Key_KeysOnGames, KeysOnGames);
 			PlayerPrefs.Save();
 		}
 		
@@ -193,21 +193,21 @@ public class GeneralSettings : MonoBehaviour {
 	public void UnlockGame(int gameIndex)
 	{
 		UnlockedGames[gameIndex] = true;
-		PlayerPrefs2.SetBoolArray("UnlockedGames", UnlockedGames);
+		PlayerPrefs2.SetBoolArray(GlobalConstants.PP_Key_UnlockedGames, UnlockedGames);
         PlayerPrefs.Save();
 	}
 	
 	public void AddCoins(int coins)
 	{
 		TotalCoins += coins;
-		PlayerPrefs.SetInt("TotalCoins", TotalCoins);
+		PlayerPrefs.SetInt(GlobalConstants.PP_Key_TotalCoins, TotalCoins);
 		PlayerPrefs.Save();
 	}
 	
 	public void SubCoinsForBonusTime()
 	{
 		TotalCoins -= GlobalConstants.NEEDED_COINS_FOR_BONUS_TIME;
-		PlayerPrefs.SetInt("TotalCoins", TotalCoins);
+		PlayerPrefs.SetInt(GlobalConstants.PP_Key_TotalCoins, TotalCoins);
 		PlayerPrefs.Save();
 	}
 	
@@ -219,7 +219,7 @@ public class GeneralSettings : MonoBehaviour {
 		}
 		
 		TotalPoints = GetTotalPoints();
-		PlayerPrefs2.SetIntArray("PointsForGames", PointsForGames);
+		PlayerPrefs2.SetIntArray(GlobalConstants.PP_Key_PointsForGames, PointsForGames);
 		PlayerPrefs.Save();
 	}
 	

@@ -17,7 +17,7 @@ public class RateScript : MonoBehaviour {
 	void Start ()
 	{
 
-		alreadyRated = PlayerPrefs2.GetBool("AlreadyRatedApp", false);
+		alreadyRated = PlayerPrefs2.GetBool(GlobalConstants.PP_Key_AlreadyRated, false);
 		
 
 		if(isNewDay && !clickedLaterToday && !alreadyRated && !GeneralSettings.isFirstTimeInApp)
@@ -37,7 +37,7 @@ public class RateScript : MonoBehaviour {
 		GameSelectionScript.rateOn = true;
 		
 		//FORCE SAVE!
-		PlayerPrefs.SetInt("FirstTimeInAppRate", 1);
+		PlayerPrefs.SetInt(GlobalConstants.PP_Key_FirstTime, 1);
 		PlayerPrefs.Save();
 		
 		
@@ -79,7 +79,7 @@ public class RateScript : MonoBehaviour {
 	{
 		Debug.Log ("Clicked stars");
 		alreadyRated = true;
-		PlayerPrefs2.SetBool("AlreadyRatedApp", alreadyRated);
+		PlayerPrefs2.SetBool(GlobalConstants.PP_Key_AlreadyRated, alreadyRated);
 		
 		
 		try 
@@ -104,7 +104,7 @@ public class RateScript : MonoBehaviour {
 	{
 		Debug.Log ("Clicked no");
 		alreadyRated = true;
-		PlayerPrefs2.SetBool("AlreadyRatedApp", alreadyRated);
+		PlayerPrefs2.SetBool(GlobalConstants.PP_Key_AlreadyRated, alreadyRated);
 		
 		try 
 		{

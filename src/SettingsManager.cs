@@ -66,7 +66,7 @@ public class SettingsManager : MonoBehaviour
             SoundManager.PlayBackgroundMusic();
         }
 
-        PlayerPrefs2.SetBool("MusicOn", GeneralSettings.MusicOn);
+        PlayerPrefs2.SetBool(GlobalConstants.PP_Key_MusicOn, GeneralSettings.MusicOn);
         // Saved straight away so the choice survives the app being killed.
         PlayerPrefs.Save();
     }
@@ -84,7 +84,7 @@ public class SettingsManager : MonoBehaviour
             SoundButton.image.sprite = SoundOnOff[0];
         }
 
-        PlayerPrefs2.SetBool("SoundOn", GeneralSettings.SoundOn);
+        PlayerPrefs2.SetBool(GlobalConstants.PP_Key_SoundOn, GeneralSettings.SoundOn);
         PlayerPrefs.Save();
 
     }
@@ -102,7 +102,7 @@ public class SettingsManager : MonoBehaviour
             VibrationButton.image.sprite = VibrationOnOff[0];
         }
 
-        PlayerPrefs2.SetBool("VibrationOn", GeneralSettings.VibrationOn);
+        PlayerPrefs2.SetBool(GlobalConstants.PP_Key_VibrationOn, GeneralSettings.VibrationOn);
         PlayerPrefs.Save();
     }
 }
