@@ -78,7 +78,7 @@ public class BounceTheCandyScript : MonoBehaviour
     {
 		CanvasMenuScript = GameObject.Find("Canvas").GetComponent<CanvasMenuScript>();
 
-		CanvasMenuScript.SetTutorialText("Throw the jewel","Press the right button to throw every jewel in the right direction. Hit the ring as many times as you can. You have 20 s.");
+		CanvasMenuScript.SetTutorialText(GlobalConstants.TITLE_THROW, GlobalConstants.TUTORIAL_THROW);
         GeneralSettingsScript = GameObject.Find("GeneralSettings").GetComponent<GeneralSettings>();
 
         CanvasMenuScript.RemoveTaskObject();

@@ -221,25 +221,25 @@ public class CanvasMenuScript : MonoBehaviour {
 		// Only 0 to 6 keys have a message. Any other count leaves the previous game's text.
 		switch (KeysEarned) {
 		case 0:
-			FinishMessage.text = "You can do it!";
+			FinishMessage.text = GlobalConstants.FINISH_TEXT_0;
 			break;
 		case 1:
-			FinishMessage.text = "Keep going!";
+			FinishMessage.text = GlobalConstants.FINISH_TEXT_12;
 			break;
 		case 2:
-			FinishMessage.text = "Keep going!";
+			FinishMessage.text = GlobalConstants.FINISH_TEXT_12;
 			break;
 		case 3:
-			FinishMessage.text = "Good job!";
+			FinishMessage.text = GlobalConstants.FINISH_TEXT_34;
 			break;
 		case 4:
-			FinishMessage.text = "Good job!";
+			FinishMessage.text = GlobalConstants.FINISH_TEXT_34;
 			break;
 		case 5:
-			FinishMessage.text = "Wonderful!";
+			FinishMessage.text = GlobalConstants.FINISH_TEXT_56;
 			break;
 		case 6:
-			FinishMessage.text = "Wonderful!";
+			FinishMessage.text = GlobalConstants.FINISH_TEXT_56;
 			break;
 		}
 		ButtonHome.GetComponent<Button> ().interactable = false;

@@ -66,7 +66,7 @@ public class CollecTheCandyScript : MonoBehaviour
     void Start()
     {
         CanvasMenuScript = GameObject.Find("Canvas").GetComponent<CanvasMenuScript>();
-        CanvasMenuScript.SetTutorialText("Collect the jewel", "Tap the box of the same color as the jewel on the shelf. Don't make a mistake, it will slow you down. You have 20 s, chop, chop!");
+        CanvasMenuScript.SetTutorialText(GlobalConstants.TITLE_COLLECT, GlobalConstants.TUTORIAL_COLLECT);
 
         GeneralSettingsScript = GameObject.Find("GeneralSettings").GetComponent<GeneralSettings>();
         CanvasMenuScript.RemoveTaskObject();

@@ -64,7 +64,7 @@ public class ColorTheCandyScript : MonoBehaviour {
     void Start () {
         Debug.Log("% " + star1Required + ", " + star2Required + ", " + star3Required + ", " + star4Required + ", " + star5Required + ", " + star6Required);
         CanvasMenuScript = GameObject.Find("Canvas").GetComponent<CanvasMenuScript>();
-        CanvasMenuScript.SetTutorialText("Color the jewel", "Tap as many jewels as fast as you can to make them all the same color! You have 20 s, be fast!");
+        CanvasMenuScript.SetTutorialText(GlobalConstants.TITLE_COLOR, GlobalConstants.TUTORIAL_COLOR);
         GeneralSettingsScript = GameObject.Find("GeneralSettings").GetComponent<GeneralSettings>();
         CanvasMenuScript.RemoveTaskObject();
         CandyHolder = GameObject.Find("CandyHolder");

@@ -62,7 +62,7 @@ public class CountTheCandieScript : MonoBehaviour {
     // Use this for initialization
     void Start () {
         CanvasMenuScript = GameObject.Find("Canvas").GetComponent<CanvasMenuScript>();
-        CanvasMenuScript.SetTutorialText("Count the jewel", "Press the appropriate button to count how many jewels there are on the screen. Count as many jewels as you can in 20 s.");
+        CanvasMenuScript.SetTutorialText(GlobalConstants.TITLE_COUNT, GlobalConstants.TUTORIAL_COUNT);
 
         GeneralSettingsScript = GameObject.Find("GeneralSettings").GetComponent<GeneralSettings>();
 

@@ -71,7 +71,7 @@ public class ExplodeTheCandyScript : MonoBehaviour {
     void Start()
     {
         CanvasMenuScript = GameObject.Find("Canvas").GetComponent<CanvasMenuScript>();
-        CanvasMenuScript.SetTutorialText("Don't blast the jewel", "Tap all the requested jewels, but be careful not to touch the one with a dynamite strapped to it. Hurry up, you have 20 s.");
+        CanvasMenuScript.SetTutorialText(GlobalConstants.TITLE_BLAST, GlobalConstants.TUTORIAL_BLAST);
 
         GeneralSettingsScript = GameObject.Find("GeneralSettings").GetComponent<GeneralSettings>();
 

@@ -167,16 +167,16 @@ public class GameSelectionScript : MonoBehaviour
     /// </summary>
     public void SetGameNames()
     {
-        GameName[0].text = "Color the jewel";
-        GameName[1].text = "Break the jewel";
-        GameName[2].text = "Collect the jewel";
-        GameName[3].text = "Find the jewel";
-        GameName[4].text = "Match the jewel";
-        GameName[5].text = "Don't blast the jewel";
-        GameName[6].text = "Throw the jewel";
-        GameName[7].text = "Weigh the jewel";
-        GameName[8].text = "Smash the jewel";
-        GameName[9].text = "Count the jewel";
+        GameName[0].text = GlobalConstants.TITLE_COLOR;
+        GameName[1].text = GlobalConstants.TITLE_BREAK;
+        GameName[2].text = GlobalConstants.TITLE_COLLECT;
+        GameName[3].text = GlobalConstants.TITLE_FIND;
+        GameName[4].text = GlobalConstants.TITLE_MATCH;
+        GameName[5].text = GlobalConstants.TITLE_BLAST;
+        GameName[6].text = GlobalConstants.TITLE_THROW;
+        GameName[7].text = GlobalConstants.TITLE_WEIGH;
+        GameName[8].text = GlobalConstants.TITLE_SMASH;
+        GameName[9].text = GlobalConstants.TITLE_COUNT;
 
     }
 

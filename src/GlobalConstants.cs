@@ -46,10 +46,6 @@ public static class GlobalConstants {
 	public const string TUTORIAL_COLOR = "Tap as many jewels as fast as you can to make them all the same color! You have 20 s, be fast!";
 	public const string TUTORIAL_BREAK = "Tap all the jewels to break them. Note, some jewels are harder to break, you'll need to tap two or three times. You have 20 s, hurry!";
 	public const string TUTORIAL_COLLECT = "Tap the box of the same color as the jewel on the shelf. Don't make a mistake, it will slow you down. You have 20 s, chop, chop!";
-	/// <summary>
-	/// Must match the tutorial text set in WrapTheCandyScript.Start, which repeats this text as a
-	/// literal.
-	/// </summary>
 	public const string TUTORIAL_FIND = "Find all the jewels of the appropriate shape shown on the flag above, no matter the color. You have 20 s, get on to it!";
 	public const string TUTORIAL_MATCH = "Drag all the jewels to match the appropriate shapes. Be fast, you have only 20 s!";
 	public const string TUTORIAL_BLAST = "Tap all the requested jewels, but be careful not to touch the one with a dynamite strapped to it. Hurry up, you have 20 s.";

@@ -46,7 +46,7 @@ public class MatchTheCandyScript : MonoBehaviour
     private void Start()
     {
         CanvasMenuScript = GameObject.Find("Canvas").GetComponent<CanvasMenuScript>();
-        CanvasMenuScript.SetTutorialText("Match the jewel", "Drag all the jewels to match the appropriate shapes. Be fast, you have only 20 s!");
+        CanvasMenuScript.SetTutorialText(GlobalConstants.TITLE_MATCH, GlobalConstants.TUTORIAL_MATCH);
         GeneralSettingsScript = GameObject.Find("GeneralSettings").GetComponent<GeneralSettings>();
 
         CanvasMenuScript.RemoveTaskObject();

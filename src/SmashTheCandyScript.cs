@@ -68,7 +68,7 @@ public class SmashTheCandyScript : MonoBehaviour
     {
         //access to Canvas script
         CanvasMenuScript = GameObject.Find("Canvas").GetComponent<CanvasMenuScript>();
-        CanvasMenuScript.SetTutorialText("Smash the jewel", "Tap every jewel that appears in any of the holes as fast as you can. You have 20 s to smash as many jewels as possible!");
+        CanvasMenuScript.SetTutorialText(GlobalConstants.TITLE_SMASH, GlobalConstants.TUTORIAL_SMASH);
 
         GeneralSettingsScript = GameObject.Find("GeneralSettings").GetComponent<GeneralSettings>();
 

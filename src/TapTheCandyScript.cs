@@ -58,7 +58,7 @@ public class TapTheCandyScript : MonoBehaviour {
 	void Start () 
 	{
 		CanvasMenuScript = GameObject.Find("Canvas").GetComponent<CanvasMenuScript>();
-		CanvasMenuScript.SetTutorialText("Break the jewel", "Tap all the jewels to break them. Note, some jewels are harder to break, you'll need to tap two or three times. You have 20 s, hurry!");
+		CanvasMenuScript.SetTutorialText(GlobalConstants.TITLE_BREAK, GlobalConstants.TUTORIAL_BREAK);
 		GeneralSettingsScript = GameObject.Find ("GeneralSettings").GetComponent<GeneralSettings> ();
 		CanvasMenuScript.RemoveTaskObject ();
 		// A stored value of 1, the default when nothing is saved, means the tutorial has not been

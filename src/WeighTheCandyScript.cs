@@ -56,7 +56,7 @@ public class WeighTheCandyScript : MonoBehaviour {
     // Use this for initialization
     void Start () {
         CanvasMenuScript = GameObject.Find("Canvas").GetComponent<CanvasMenuScript>();
-        CanvasMenuScript.SetTutorialText("Weigh the jewel", "Tap the chests with jewels from smallest to biggest weight as fast as you can. Read fast, you have 20 s.");
+        CanvasMenuScript.SetTutorialText(GlobalConstants.TITLE_WEIGH, GlobalConstants.TUTORIAL_WEIGH);
         GeneralSettingsScript = GameObject.Find("GeneralSettings").GetComponent<GeneralSettings>();
         CanvasMenuScript.RemoveTaskObject();
 

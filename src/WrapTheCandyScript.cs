@@ -68,7 +68,7 @@ public static int totalCandies;
 		isDiamondForAchi = false;
 
 		CanvasMenuScript = GameObject.Find("Canvas").GetComponent<CanvasMenuScript>();
-		CanvasMenuScript.SetTutorialText("Find the jewel", "Find all the jewels of the appropriate shape shown on the flag above, no matter the color. You have 20 s, get on to it!");
+		CanvasMenuScript.SetTutorialText(GlobalConstants.TITLE_FIND, GlobalConstants.TUTORIAL_FIND);
 
 		GeneralSettingsScript = GameObject.Find("GeneralSettings").GetComponent<GeneralSettings>();
 
